@@ -1,0 +1,8 @@
+/*
+ * Empty component that adds no fields or behaviour.
+ */
+using UnityEngine;
+
+public class CivilianBotController : MonoBehaviour {
+
+}

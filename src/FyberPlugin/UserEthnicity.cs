@@ -1,0 +1,20 @@
+/*
+ * Ethnicity options that a Fyber user profile can carry, including other.
+ */
+using UnityEngine;
+
+namespace FyberPlugin
+{
+    public enum UserEthnicity
+    {
+        asian,
+        black,
+        hispanic,
+        indian,
+        middle_eastern,
+        native_american,
+        pacific_islander,
+        white,
+        other
+    }
+}

@@ -1,0 +1,50 @@
+/*
+ * Checkpoint trigger on a numbered route. At start it caches the position of the object named "p"
+ * + id. When the Player enters, it advances car1's CarController botPoint to id and sets botPT to
+ * that cached position. This only happens when botPoint equals id - 1, so checkpoints must be
+ * reached in order.
+ */
+using UnityEngine;
+
+public class gPoint : MonoBehaviour {
+    public int id;
+    public bool on;
+	public Vector3 _pv = Vector3.zero;
+
+
+	void Start () {
+
+		if(GameObject.Find("p" + id.ToString()) != null){
+			_pv = GameObject.Find("p" + id.ToString()).transform.position;
+		}
+	}
+    
+    void OnTriggerEnter(Collider coll)
+    {
+
+
+        if (coll.tag == "Player")
+        {
+
+            if(GameObject.Find("p" + id.ToString()) != null){
+				on = true;
+                Debug.Log("направление на точку ");
+                Debug.Log(id);
+                GameObject car = GameObject.Find("car1");
+                if (car != null)
+                {
+                    if (car.GetComponent<CarController>().botPoint == id - 1)
+                    {
+                        car.GetComponent<CarController>().botPoint = id;
+						car.GetComponent<CarController>().botPT = _pv;
+                    }
+                }
+            }
+        }
+    }
+
+    void Update()
+    {
+        
+    }
+}
