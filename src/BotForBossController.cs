@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class BotForBossController : MonoBehaviour
+public class BotForBossController : BotController
 {
     public int botType = 0;
 
@@ -19,9 +19,7 @@ public class BotForBossController : MonoBehaviour
     public float distToAttack;
     public float speedAnimal;
 
-    public float healthCurrent;
     public float healthMax;
-    public bool agressive;
     const int AIDLE = 0;
     const int ARUN = 1;
     const int AWALK = 2;
@@ -113,7 +111,7 @@ public class BotForBossController : MonoBehaviour
 
     void Update()
     {
-        if (gm.gameState == GameManager.GameState.Start)
+        if (gm.gameState == GameManager.GameState.Play)
         {
             if (!isded)
             {

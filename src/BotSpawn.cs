@@ -17,7 +17,7 @@ public class BotSpawn : MonoBehaviour
 
     void Update()
     {
-        if (PlayerController.Instance.playerType == PlayerController.PlayerType.Human)
+        if (PlayerController.Instance.playerType == PlayerType.Ground)
         {
             TimeSpawn += Time.unscaledDeltaTime;
 

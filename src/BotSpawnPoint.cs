@@ -1,10 +1,10 @@
 /*
  * Every Timer seconds this spawn point rolls a chance and, if the object named "Player" is between
  * MinInstanceDistance and MaxInstanceDistance away, creates a random prefab here. The new object
- * is parented to this point and added both to this point's bots list and to the static allBots
- * list. Before spawning, destroyed entries are dropped from both lists. No spawn happens while a
- * live bot of this point stands within 8 units, so spawns do not stack. Each new bot gets a
- * fall-attack button from FallAttackController.
+ * is parented to this point and added both to this point's bots list and to the static Bots list,
+ * which caps the spawns at MaxBotsInSpawnPoint. Before spawning, destroyed entries are dropped from
+ * both lists. No spawn happens while a live bot of this point stands within 8 units, so spawns do
+ * not stack. Each new bot gets a fall-attack button from FallAttackController.
  */
 using UnityEngine;
 
@@ -86,7 +86,7 @@ public class BotSpawnPoint : MonoBehaviour
 								md = d;
 							}
 						}else{							
-							allBots.Remove(bots[i]);
+							Bots.Remove(bots[i]);
 							bots.RemoveAt(i);
                                 // Stepping back keeps the element that slid into index i from
                                 // being skipped.
@@ -112,7 +112,7 @@ public class BotSpawnPoint : MonoBehaviour
 						g.transform.SetParent(transform);
 						bots.Add(g);
 						
-						allBots.Add(g);
+						Bots.Add(g);
 					}
 				}					
 			}

@@ -361,8 +361,8 @@ public class GameManager : MonoBehaviour
         GetComponent<PlayerController>().foodCurrent = GetComponent<PlayerController>().foodMax;
         GetComponent<PlayerController>().energyMax = 100 + Mathf.RoundToInt(20 * PlayerPrefs.GetInt("agilityLvl"));
         GetComponent<PlayerController>().energyCurrent = GetComponent<PlayerController>().energyMax;
-        // Regeneration grows by 0.5 per level, for example regenerationLvl 4 gives 2.
-        GetComponent<PlayerController>().regenerationSpeed = 0.5f * PlayerPrefs.GetInt("regenerationLvl"); 
+        // Regeneration grows by 0.5 per level, for example Skill_4_lvl 4 gives 2.
+        GetComponent<PlayerController>().regenerationSpeed = 0.5f * PlayerPrefs.GetInt("Skill_4_lvl"); 
         // A tutor value of 0 means the tutorial has not been saved as done, so totObj is shown and
         // the game pauses.
         if (tutor == 0)

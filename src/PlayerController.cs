@@ -637,6 +637,15 @@ public class PlayerController : MonoBehaviour
             Damage = defaultDamage;
         }
 
+        if (attackf > 0)
+        {
+            attackf -= Time.deltaTime;
+        }
+        else
+        {
+            attackf = 0;
+        }
+
         barHealth.fillAmount = healthCurrent / healthMax;
         barEnergy.fillAmount = energyCurrent / energyMax;
         barFood.fillAmount = foodCurrent / foodMax;

@@ -54,6 +54,8 @@ public class SpawnBotInit : MonoBehaviour
         {
             x++;
             if (x >= spawns.Length) x = 0;
+            d = (vspawns[x] - playertr.position).sqrMagnitude;
+            if (d > dlow && d < dhi) spawns[x].CreateBot();
         }
     }
 }

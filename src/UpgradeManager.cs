@@ -56,7 +56,7 @@ public class UpgradeManager : MonoBehaviour
         skillHeal = PlayerPrefs.GetInt ("skillHeal");
         skillSwipe = PlayerPrefs.GetInt ("skillSwipe");
         skillSearch = PlayerPrefs.GetInt ("skillSearch");
-        Horn = PlayerPrefs.GetInt ("horn");
+        Horn = PlayerPrefs.GetInt ("Horn");
         if (skillHeal == 1)
         {
             btnHeal.SetActive (true);
@@ -85,7 +85,7 @@ public class UpgradeManager : MonoBehaviour
         PlayerPrefs.SetInt ("skillHeal", skillHeal);
         PlayerPrefs.SetInt ("skillSwipe", skillSwipe);
         PlayerPrefs.SetInt ("skillSearch", skillSearch);
-        PlayerPrefs.SetInt ("horn", Horn);
+        PlayerPrefs.SetInt ("Horn", Horn);
         PlayerPrefs.SetInt ("xpCurrency", GameManager.Instance.playerInfo.xpCurrency);
         PlayerPrefs.Save ();
     }

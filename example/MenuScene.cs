@@ -1,0 +1,81 @@
+/*
+ * The "menu" scene (build index 1): the text styles table, the analytics object, the menu canvas
+ * (mode panel, level list with a lock overlay on each of the 10 levels, loading text), the debug
+ * console overlay and the MenuManager. The buttons' On Click targets: MenuManager LoadSurvival,
+ * MenuManager LoadLevel N, MenuManager OpenGameURL URL, ButtonMoreGames Event NAME (FlurryWrapper).
+ */
+using UnityEngine;
+using UnityEngine.UI;
+
+internal static class MenuScene
+{
+    internal static void Build()
+    {
+        var styles = Make.Add<TextStylesBase>("TextStyles");
+        styles.styles = new[]
+        {
+            Style(TextStyleType.TitleBig, Color.yellow, 60, true, true),
+            Style(TextStyleType.TitleContent, Color.white, 40, true, false),
+            Style(TextStyleType.Text, Color.white, 24, false, false),
+            Style(TextStyleType.Button, Color.black, 30, false, true),
+            Style(TextStyleType.BigContent, Color.white, 48, true, true),
+            Style(TextStyleType.BigButton, Color.black, 44, false, false),
+        };
+
+        Make.Add<LANRIDORFlurry>("LANRIDORFlurry");
+
+        Transform canvas = Make.Add<Canvas>("Canvas").transform;
+        Text title = Label("Title", canvas, "MAIN MENU", TextStyleType.TitleBig);
+        Make.Set(title.gameObject.AddComponent<LANRIDORTextLocalizator>(), "textKey", "menu_title");
+
+        Transform modes = Make.Obj("Modes", canvas).transform;
+        Label("LabelSurvival", Make.Button("ButtonSurvival", modes).transform, "SURVIVAL", TextStyleType.Button);
+        Label("LabelLevels", Make.Button("ButtonLevels", modes).transform, "LEVELS", TextStyleType.Button);
+        Button more = Make.Button("ButtonMoreGames", modes);
+        more.gameObject.AddComponent<FlurryWrapper>();
+        Label("LabelMoreGames", more.transform, "MORE GAMES", TextStyleType.Button);
+
+        Transform lvls = Make.Obj("Lvls", canvas).transform;
+        Label("LvlsTitle", lvls, "SELECT LEVEL", TextStyleType.TitleContent);
+        var locked = new GameObject[10];
+        for (int i = 1; i <= 10; i++)
+        {
+            Transform b = Make.Button("Level" + i, lvls).transform;
+            Label("LabelLevel" + i, b, i.ToString(), TextStyleType.BigButton);
+            locked[i - 1] = Make.Image("Locked" + i, b).gameObject;
+        }
+        // Level 1 is always open; MenuManager hides the other overlays up to MaxOpenLevel.
+        locked[0].SetActive(false);
+
+        Text loading = Label("TextLoading", canvas, "LOADING...", TextStyleType.BigContent);
+        GameObject not = Make.Inactive(Label("Not", canvas, "NOT AVAILABLE YET", TextStyleType.Text).gameObject);
+
+        GameObject console = Make.Obj("Console");
+        console.AddComponent<Canvas>();
+        console.AddComponent<Console>();
+
+        var menu = Make.Add<MenuManager>("MenuManager");
+        menu.textLoading = loading.gameObject;
+        menu.not = not;
+        menu.modes = modes.gameObject;
+        menu.lvls = lvls.gameObject;
+        menu.locked = locked;
+    }
+
+    static TStyle Style(TextStyleType type, Color color, int size, bool shadow, bool outline)
+    {
+        return new TStyle
+        {
+            type = type, textColor = color, textSize = size,
+            useShadow = shadow, shadowOffset = new Vector2(2, -2),
+            useOutline = outline, outlineColor = Color.black, outlineOffset = new Vector2(1, -1),
+        };
+    }
+
+    static Text Label(string name, Transform parent, string text, TextStyleType type)
+    {
+        Text t = Make.Text(name, parent, text);
+        t.gameObject.AddComponent<TextStyle>().type = type;
+        return t;
+    }
+}

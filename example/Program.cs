@@ -1,0 +1,117 @@
+/*
+ * Does Unity's part for a console: registers the scenes and assets, loads the first scene, then runs
+ * the player's commands from standard input: "frames N", "click OBJECT METHOD [ARG ...]" (what a
+ * button's On Click does) and "screen" (the active Texts and Images, as text).
+ */
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Text;
+using UnityEngine;
+using UnityEngine.UI;
+
+public static class Example
+{
+    const string Usage = "usage: frames N | click OBJECT METHOD [ARG ...] | screen";
+
+    public static void Start(string scene = "menu", System.Action before = null)
+    {
+        EngineHost.Reset();
+        GBNHZshow.Shown.Clear();
+        Analytics.AnalyticsService.Events.Clear();
+        EngineHost.AddScene("game", 3, GameScene.Build);
+        EngineHost.AddScene("menu", 1, MenuScene.Build);
+        EngineHost.AddScene("construction", 2, ConstructionScene.Build);
+        EngineHost.Assets(() => { GameWorld.BuildAssets(); ConstructionScene.BuildAssets(); });
+        before?.Invoke();
+        Application.LoadLevel(scene);
+        EngineHost.Frame();
+    }
+
+    // Everything printed while the command runs (the game's logs included) is returned as well.
+    public static string Run(string line)
+    {
+        string[] w = line.Split((char[])null, System.StringSplitOptions.RemoveEmptyEntries);
+        TextWriter stdout = System.Console.Out;
+        var copy = new StringWriter();
+        System.Console.SetOut(new Tee(stdout, copy));
+        try
+        {
+            int n;
+            if (w.Length == 2 && w[0] == "frames" && int.TryParse(w[1], out n)) Frames(n);
+            else if (w.Length >= 3 && w[0] == "click") Click(w[1], w[2], w.Skip(3).ToArray());
+            else if (w.Length == 1 && w[0] == "screen") System.Console.Write(Screen());
+            else if (w.Length > 0) System.Console.WriteLine(Usage);
+        }
+        finally { System.Console.SetOut(stdout); }
+        return copy.ToString();
+    }
+
+    public static void Frames(int n)
+    {
+        EngineHost.RunFrames(n);
+    }
+
+    public static void Click(string objectName, string method, params string[] args)
+    {
+        GameObject go = GameObject.Find(objectName);
+        if (go == null) { Debug.LogError("click: no active object " + objectName); return; }
+        foreach (MonoBehaviour mb in go.GetComponents<MonoBehaviour>())
+        {
+            MethodInfo m = mb.GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance)
+                .FirstOrDefault(x => x.Name == method && x.GetParameters().Length == args.Length);
+            if (m == null) continue;
+            object[] values;
+            try { values = m.GetParameters().Select((p, i) => Arg(args[i], p.ParameterType)).ToArray(); }
+            catch (System.Exception e) { Debug.LogError("click: bad argument for " + method + ": " + e.Message); return; }
+            try { m.Invoke(mb, values); }
+            catch (TargetInvocationException e) { Debug.LogException(e.InnerException); }
+            return;
+        }
+        Debug.LogError("click: no public method " + method + " with " + args.Length + " argument(s) on " + objectName);
+    }
+
+    static object Arg(string s, System.Type t)
+    {
+        CultureInfo inv = CultureInfo.InvariantCulture;
+        if (t == typeof(int)) return int.Parse(s, inv);
+        if (t == typeof(float)) return float.Parse(s, inv);
+        if (t == typeof(bool)) return bool.Parse(s);
+        if (t == typeof(string)) return s;
+        if (t == typeof(Vector2))
+        {
+            string[] xy = s.Split(',');
+            return new Vector2(float.Parse(xy[0], inv), float.Parse(xy[1], inv));
+        }
+        throw new System.ArgumentException("unsupported parameter type " + t.Name);
+    }
+
+    public static string Screen()
+    {
+        var sb = new StringBuilder();
+        foreach (Text t in Object.FindObjectsOfType<Text>())
+            if (t.isActiveAndEnabled) sb.Append("Text ").Append(t.gameObject.name).Append(": ").Append(t.text).Append('\n');
+        foreach (Image im in Object.FindObjectsOfType<Image>())
+            if (im.isActiveAndEnabled) sb.Append("Image ").Append(im.gameObject.name).Append(": fill ").Append(im.fillAmount.ToString("0.00", CultureInfo.InvariantCulture)).Append('\n');
+        return sb.ToString();
+    }
+
+    static void Main(string[] args)
+    {
+        Start(args.Length > 0 ? args[0] : "menu");
+        string line;
+        while ((line = System.Console.ReadLine()) != null)
+            if (line.Trim().Length > 0) Run(line);
+    }
+
+    class Tee : TextWriter
+    {
+        readonly TextWriter a, b;
+        public Tee(TextWriter a, TextWriter b) { this.a = a; this.b = b; }
+        public override Encoding Encoding => a.Encoding;
+        public override void Write(char c) { a.Write(c); b.Write(c); }
+        public override void Write(string s) { a.Write(s); b.Write(s); }
+        public override void Flush() { a.Flush(); }
+    }
+}

@@ -1,0 +1,51 @@
+// Stand-in for Unity's legacy Animation and the Animator (the engine isn't here): nothing animates;
+// Animation remembers the clip last played, Animator keeps its parameters.
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public class AnimationState
+    {
+        public string name { get; set; }
+        public float length { get; set; } = 1f;
+    }
+
+    public class Animation : Behaviour
+    {
+        Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
+        string current;
+        public AnimationState this[string name]
+        {
+            get
+            {
+                if (!states.TryGetValue(name, out AnimationState s)) states[name] = s = new AnimationState { name = name };
+                return s;
+            }
+        }
+        public bool Play(string animation) { current = animation; return true; }
+        public void CrossFade(string animation) { current = animation; }
+        public bool IsPlaying(string name) => name == current;
+        internal override void OnCloned(Component original)
+        {
+            var copy = new Dictionary<string, AnimationState>();
+            foreach (var kv in states) copy[kv.Key] = new AnimationState { name = kv.Value.name, length = kv.Value.length };
+            states = copy;
+        }
+    }
+
+    public class Animator : Behaviour
+    {
+        Dictionary<string, float> floats = new Dictionary<string, float>();
+        Dictionary<string, bool> bools = new Dictionary<string, bool>();
+        public void SetFloat(string name, float value) { floats[name] = value; }
+        public float GetFloat(string name) => floats.TryGetValue(name, out float v) ? v : 0f;
+        public void SetBool(string name, bool value) { bools[name] = value; }
+        public bool GetBool(string name) => bools.TryGetValue(name, out bool v) && v;
+        public void SetTrigger(string name) { bools[name] = true; }   // stays set: no state machine consumes it
+        internal override void OnCloned(Component original)
+        {
+            floats = new Dictionary<string, float>(floats);
+            bools = new Dictionary<string, bool>(bools);
+        }
+    }
+}
