@@ -5,10 +5,13 @@
  * its screens, the upgrade / skill-point / skin panels (inactive until opened), FallAttackController
  * and the sound objects that the code finds by name.
  * Click targets: GameManager (SetJoy x,y, PlayerAttack, Fly, Ground, PlayerTurbo, PlayerFood,
- * SpellHeal, SpellSwipe, SpellBeckAttack, AddGold, CreateEggs, WINWIN, UpgradeButton NAME,
+ * SpellHeal, SpellSwipe, SpellBeckAttack, PlayerHunterModeOn, AddGold, CreateEggs, WINWIN, UpgradeButton NAME,
  * GetMission ID NAME, ChangeState NAME, LoadMenu N, LevelRestart, LevelNext, SaveTutor),
  * neutralToAlly GetOverHere, BtnHealCd / BtnSwipeCd / BtnBeckAttackCd SetTimer N,
- * SP_upgradeMenu BTN_UpgradeSkill N / BTN_BuyExp, Skin0..Skin2 buyTexture / buyColor.
+ * SP_upgradeMenu BTN_UpgradeSkill N / BTN_BuyExp, Skin0..Skin2 buyTexture / buyColor,
+ * FallAttackButton(Clone) Attack. Buttons tapped with "click NAME": BtnUpgrades, BtnSkills, BtnShop,
+ * BtnPause, BtnResume, CloseUpgradePanel / CloseSP_upgradeMenu / CloseShopPanel, BtnUpDamage ..
+ * BtnUpRegen, BtnHeal, BtnSwipe, BtnBeckAttack. A new game starts paused under the tutorial: ChangeState Play.
  */
 using UnityEngine;
 using UnityEngine.UI;
@@ -60,6 +63,7 @@ internal static class GameScene
         // 4. The camera follows the player as its child, behind and above it.
         GameObject cam = Make.Obj("Main Camera", pt, new Vector3(0, 3, -6));
         cam.tag = "MainCamera";
+        cam.transform.localRotation = Quaternion.Euler(20, 0, 0);
         cam.AddComponent<Camera>();
         SetLayer(pt, PlayerLayer);
 
@@ -97,6 +101,9 @@ internal static class GameScene
         Button btnBeck = SkillButton("BtnBeckAttack", gameMenu, 25);
         GameObject btnSearch = Make.Button("BtnSearch", gameMenu).gameObject;
         Make.Inactive(btnHeal.gameObject); Make.Inactive(btnSwipe.gameObject); Make.Inactive(btnSearch);
+        OnClick(btnHeal, () => { pc.SpellHeal(); btnHeal.transform.GetChild(0).GetComponent<btnCd>().SetTimer(10); });
+        OnClick(btnSwipe, () => { pc.SpellSwipe(); btnSwipe.transform.GetChild(0).GetComponent<btnCd>().SetTimer(3); });
+        OnClick(btnBeck, () => { pc.SpellBeckAttack(); btnBeck.transform.GetChild(0).GetComponent<btnCd>().SetTimer(3); });
 
         var inHp = Make.Image("InHp", screenGame).gameObject.AddComponent<fadeStats>();
         var inEn = Make.Image("InEn", screenGame).gameObject.AddComponent<fadeStats>();
@@ -211,6 +218,21 @@ internal static class GameScene
         }
         Make.Inactive(shop.gameObject);
 
+        // Buttons whose On Click opens and closes the panels and the pause screen, as the editor wires them.
+        OnClick(Make.Button("BtnUpgrades", gameMenu), () => upg.gameObject.SetActive(true));
+        OnClick(Make.Button("BtnSkills", gameMenu), () => sp.gameObject.SetActive(true));
+        OnClick(Make.Button("BtnShop", gameMenu), () => shop.gameObject.SetActive(true));
+        OnClick(Make.Button("BtnPause", gameMenu), () => { gm.ChangeState("Pause"); gm.AdsCounter("Pause"); screenPause.gameObject.SetActive(true); });
+        OnClick(Make.Button("BtnResume", screenPause), () => { screenPause.gameObject.SetActive(false); gm.ChangeState("Play"); });
+        foreach (Transform panel in new[] { upg, spt, shop })
+            OnClick(Make.Button("Close" + panel.name, panel), () => panel.gameObject.SetActive(false));
+        Button[] spButtons = { sp.Button_UpgradeDamage, sp.Button_UpgradeSpeed, sp.Button_UpgradeDash, sp.Button_UpgradeHerd, sp.Button_UpgradeRegen };
+        for (int i = 0; i < spButtons.Length; i++)
+        {
+            int index = i;
+            OnClick(spButtons[i], () => sp.BTN_UpgradeSkill(index));
+        }
+
         // 7. Fall-attack marks.
         var fall = Make.Add<FallAttackController>("FallAttackController", canvas);
         fall.hintObject = Make.Inactive(Make.Text("FallAttackHint", fall.transform, "Tap the target!").gameObject);
@@ -301,6 +323,11 @@ internal static class GameScene
         c.energy = energy;
         c.startTimer = 1f;
         return b;
+    }
+
+    static void OnClick(Button b, UnityEngine.Events.UnityAction call)
+    {
+        b.onClick.AddListener(call);
     }
 
     static void SetLayer(Transform t, int layer)

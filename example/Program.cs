@@ -1,7 +1,8 @@
 /*
  * Does Unity's part for a console: registers the scenes and assets, loads the first scene, then runs
  * the player's commands from standard input: "frames N", "click OBJECT METHOD [ARG ...]" (what a
- * button's On Click does) and "screen" (the active Texts and Images, as text).
+ * button's On Click does), "click BUTTON" (a tap on a Button, running what the scene wired to it)
+ * and "screen" (the active Texts and Images, as text).
  */
 using System.Globalization;
 using System.IO;
@@ -13,7 +14,7 @@ using UnityEngine.UI;
 
 public static class Example
 {
-    const string Usage = "usage: frames N | click OBJECT METHOD [ARG ...] | screen";
+    const string Usage = "usage: frames N | click OBJECT [METHOD [ARG ...]] | screen";
 
     public static void Start(string scene = "menu", System.Action before = null)
     {
@@ -40,6 +41,7 @@ public static class Example
         {
             int n;
             if (w.Length == 2 && w[0] == "frames" && int.TryParse(w[1], out n)) Frames(n);
+            else if (w.Length == 2 && w[0] == "click") Tap(w[1]);
             else if (w.Length >= 3 && w[0] == "click") Click(w[1], w[2], w.Skip(3).ToArray());
             else if (w.Length == 1 && w[0] == "screen") System.Console.Write(Screen());
             else if (w.Length > 0) System.Console.WriteLine(Usage);
@@ -72,6 +74,17 @@ public static class Example
         Debug.LogError("click: no public method " + method + " with " + args.Length + " argument(s) on " + objectName);
     }
 
+    // A tap on a Button runs what the scene wired to its On Click, unless it is not interactable.
+    public static void Tap(string objectName)
+    {
+        GameObject go = GameObject.Find(objectName);
+        Button b = go == null ? null : go.GetComponent<Button>();
+        if (b == null) { Debug.LogError("click: no active button " + objectName); return; }
+        if (!b.interactable) return;
+        try { b.onClick.Invoke(); }
+        catch (System.Exception e) { Debug.LogException(e); }
+    }
+
     static object Arg(string s, System.Type t)
     {
         CultureInfo inv = CultureInfo.InvariantCulture;
@@ -87,13 +100,14 @@ public static class Example
         throw new System.ArgumentException("unsupported parameter type " + t.Name);
     }
 
+    // Only what lies under a Canvas is drawn.
     public static string Screen()
     {
         var sb = new StringBuilder();
         foreach (Text t in Object.FindObjectsOfType<Text>())
-            if (t.isActiveAndEnabled) sb.Append("Text ").Append(t.gameObject.name).Append(": ").Append(t.text).Append('\n');
+            if (t.isActiveAndEnabled && t.GetComponentInParent<Canvas>() != null) sb.Append("Text ").Append(t.gameObject.name).Append(": ").Append(t.text).Append('\n');
         foreach (Image im in Object.FindObjectsOfType<Image>())
-            if (im.isActiveAndEnabled) sb.Append("Image ").Append(im.gameObject.name).Append(": fill ").Append(im.fillAmount.ToString("0.00", CultureInfo.InvariantCulture)).Append('\n');
+            if (im.isActiveAndEnabled && im.GetComponentInParent<Canvas>() != null) sb.Append("Image ").Append(im.gameObject.name).Append(": fill ").Append(im.fillAmount.ToString("0.00", CultureInfo.InvariantCulture)).Append('\n');
         return sb.ToString();
     }
 

@@ -6,7 +6,7 @@ public class AnywhereTests
     [Fact]
     public void EventListenersRunOnTriggerAndStopAfterRemove()
     {
-        Example.Start("menu");
+        Play.Start("menu");
         int calls = 0;
         UnityEngine.Events.UnityAction listener = () => calls++;
         LANRIDOREventManager.AddEventListener(LANRIDOREvent.BUY, listener);

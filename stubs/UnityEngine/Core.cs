@@ -55,7 +55,7 @@ namespace UnityEngine
             foreach (LogCallback h in handlers.GetInvocationList())
             {
                 try { h(condition, stackTrace, type); }
-                catch (System.Exception ex) { System.Console.WriteLine("[Exception] " + ex); }
+                catch (System.Exception ex) { System.Console.WriteLine("[Exception] in a log handler: " + ex.GetType().Name + ": " + ex.Message); }
             }
         }
         internal static void Reset() { logMessageReceived = null; }
@@ -128,6 +128,11 @@ namespace UnityEngine
 
     [System.AttributeUsage(System.AttributeTargets.Class)]
     public sealed class ExecuteInEditMode : System.Attribute { }
+
+    public class MissingReferenceException : System.Exception
+    {
+        public MissingReferenceException(string message) : base(message) { }
+    }
 }
 
 namespace UnityEngine.SceneManagement

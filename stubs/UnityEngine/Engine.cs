@@ -175,9 +175,12 @@ namespace UnityEngine
         {
             Time.Advance();
             foreach (var m in Live()) EnsureStarted(m);
+            // Fixed steps, and the physics with them, stop while time is frozen, as in Unity.
             if (Time.timeScale > 0)
+            {
                 foreach (var m in Live()) if (EnsureStarted(m)) Call(m, "FixedUpdate");
-            PhysicsWorld.Step();
+                PhysicsWorld.Step();
+            }
             foreach (var m in Live()) if (EnsureStarted(m)) Call(m, "Update");
             foreach (var go in ActiveObjects())
                 foreach (var c in go.components.ToArray())

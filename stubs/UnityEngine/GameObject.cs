@@ -24,7 +24,8 @@ namespace UnityEngine
         internal GameObject(string name, bool noTransform) { this.name = name; Engine.Register(this); }
 
         public GameObject gameObject => this;
-        public Transform transform => tr;
+        // A destroyed object's transform can't be reached, as in Unity.
+        public Transform transform => destroyed ? throw new MissingReferenceException("The object of type 'GameObject' has been destroyed but you are still trying to access it.") : tr;
         public bool activeSelf => active;
         public bool activeInHierarchy => active && (tr._parent is null || tr._parent.go.activeInHierarchy);
 
