@@ -11,7 +11,8 @@
  * SP_upgradeMenu BTN_UpgradeSkill N / BTN_BuyExp, Skin0..Skin2 buyTexture / buyColor,
  * FallAttackButton(Clone) Attack. Buttons tapped with "click NAME": BtnUpgrades, BtnSkills, BtnShop,
  * BtnPause, BtnResume, CloseUpgradePanel / CloseSP_upgradeMenu / CloseShopPanel, BtnUpDamage ..
- * BtnUpRegen, BtnHeal, BtnSwipe, BtnBeckAttack. A new game starts paused under the tutorial: ChangeState Play.
+ * BtnUpRegen, BtnHeal, BtnSwipe, BtnBeckAttack. A new game starts paused under the tutorial: tap
+ * BtnTutorDone (SaveTutor, ChangeState Play).
  */
 using UnityEngine;
 using UnityEngine.UI;
@@ -133,6 +134,7 @@ internal static class GameScene
         GameObject tutorial = Make.Obj("Tutorial", canvas);
         var hint = Make.Text("TutorHint", tutorial.transform, "Move with the joystick, tap to attack").gameObject.AddComponent<TutorSc>();
         hint.iMustKillMyParent = true;
+        OnClick(Make.Button("BtnTutorDone", tutorial.transform), () => { gm.SaveTutor(); gm.ChangeState("Play"); tutorial.SetActive(false); });
 
         Transform screenPause = Make.Obj("ScreenPause", canvas).transform;
         var kills = Make.Add<KillsCounter>("KillsPanel", screenPause);
