@@ -2,6 +2,7 @@
 // Destroy, Instantiate and scene loading.
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 
 namespace UnityEngine
@@ -20,6 +21,12 @@ namespace UnityEngine
 
         internal static void Reset()
         {
+            // What was there is gone for good: references kept elsewhere (singletons) now read as null.
+            foreach (var go in scene.Concat(assets))
+            {
+                go.destroyed = true;
+                foreach (var c in go.components) c.destroyed = true;
+            }
             scene.Clear(); assets.Clear(); pendingDestroy.Clear(); scenes.Clear(); coroutines.Clear();
             activeScene = pendingScene = null;
             inAssets = hold = false;
