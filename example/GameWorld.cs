@@ -9,7 +9,7 @@
  *   Walking bots have their pivot at the capsule's centre, r above the ground (so spawners sit at that height):
  *   SpawnBotInit (0,0,0): VillageCenter (-150,0,150), radius 900 read as VillageRadiusSqr (30 m);
  *     SpawnBot (40,0.3,30), SpawnBot (1) (-60,0.3,-40), SpawnBot (2) (0,0.3,-90); bots appear 0.1 m above them.
- *   BotSpawnPoints: RatSpawnPoint (6,0.3,12) [Rat]; ForestSpawnPoint (-15,0.3,25) [Raven (spawns 10 m up), Frog].
+ *   BotSpawnPoints: RatSpawnPoint (-5,0.3,18) [Rat] (clear of the Eagle's sense trigger, which a fall attack's ray would hit); ForestSpawnPoint (-15,0.3,25) [Raven (spawns 10 m up), Frog].
  *   BotSpawn (-40,-2.3,20): its dogs appear at (-20,0.4,20) (position + (20, y + 5, 0)).
  *   BotGenerate (20,0.4,-10): bots appear 2.2..6.6 m along +X of it.
  *   Nest (5,0,0), Nest (1) (-20,0,-15), Nest (2) (25,0,60): trigger r 3, Mark (lookatCam) 2.5 m up, inactive Eggs.
@@ -79,7 +79,7 @@ internal static class GameWorld
         Make.Add<SpawnBot>("SpawnBot (1)", init.transform, new Vector3(-60, 0.3f, -40));
         Make.Add<SpawnBot>("SpawnBot (2)", init.transform, new Vector3(0, 0.3f, -90));
 
-        SpawnPoint("RatSpawnPoint", new Vector3(6, 0.3f, 12), 3, rat);
+        SpawnPoint("RatSpawnPoint", new Vector3(-5, 0.3f, 18), 3, rat);
         var forest = SpawnPoint("ForestSpawnPoint", new Vector3(-15, 0.3f, 25), 6, raven, frog);
         Make.Add<BotSpawn>("BotSpawn", null, new Vector3(-40, -2.3f, 20)).TimeSpawnMax = 5;
         Make.Add<BotGenerate>("BotGenerate", null, new Vector3(20, 0.4f, -10)).TimeBeginGenerate = 5;

@@ -180,6 +180,8 @@ namespace UnityEngine
 
         internal static void Frame()
         {
+            // A Destroy from a click between frames belongs to the frame before, as a button's On Click does in Unity.
+            FlushDestroys();
             Time.Advance();
             foreach (var m in Live()) EnsureStarted(m);
             // Fixed steps, and the physics with them, stop while time is frozen, as in Unity.
@@ -201,7 +203,7 @@ namespace UnityEngine
             EndOfFrame();
         }
 
-        static void EndOfFrame()
+        static void FlushDestroys()
         {
             while (pendingDestroy.Count > 0)
             {
@@ -209,6 +211,11 @@ namespace UnityEngine
                 pendingDestroy.Clear();
                 foreach (var o in list) DestroyNow(o);
             }
+        }
+
+        static void EndOfFrame()
+        {
+            FlushDestroys();
             if (pendingScene != null)
             {
                 var s = pendingScene;
