@@ -7,7 +7,6 @@ namespace UnityEngine.AI
         Vector3 target;
         public float speed { get; set; } = 3.5f;
         public float acceleration { get; set; } = 8f;
-        public float angularSpeed { get; set; } = 120f;
         public float stoppingDistance { get; set; }
         public bool updateRotation { get; set; } = true;
         public int areaMask { get; set; } = -1;

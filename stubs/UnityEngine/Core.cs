@@ -10,8 +10,6 @@ namespace UnityEngine
         public static float deltaTime { get; private set; }
         public static float unscaledDeltaTime { get; private set; }
         public static float time => (float)t;
-        public static float unscaledTime => (float)ut;
-        public static float realtimeSinceStartup => (float)ut;
         public static float fixedDeltaTime => 0.02f;
         public static float timeScale { get; set; } = 1;
         public static int frameCount { get; private set; }
@@ -77,7 +75,6 @@ namespace UnityEngine
         public static void SetString(string key, string value) => values[key] = value;
         public static bool HasKey(string key) => values.ContainsKey(key);
         public static void DeleteKey(string key) => values.Remove(key);
-        public static void DeleteAll() => values.Clear();
         public static void Save() { }
     }
 
@@ -137,18 +134,6 @@ namespace UnityEngine
 
 namespace UnityEngine.SceneManagement
 {
-    public struct Scene
-    {
-        public string name { get; internal set; }
-        public int buildIndex { get; internal set; }
-    }
-
-    public static class SceneManager
-    {
-        public static Scene GetActiveScene()
-        {
-            var s = Engine.activeScene;
-            return s == null ? new Scene { buildIndex = -1 } : new Scene { name = s.name, buildIndex = s.index };
-        }
-    }
+    // The game imports this namespace; the scenes themselves are held by the engine (EngineHost.AddScene).
+    public static class SceneManager { }
 }

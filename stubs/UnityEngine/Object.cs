@@ -14,7 +14,6 @@ namespace UnityEngine
             set { if (this is Component c) c.go.name = value; else objName = value; }
         }
 
-        public int GetInstanceID() => id;
         public override string ToString() => name + " (" + GetType().FullName + ")";
         public override bool Equals(object other) => (other == null || other is Object) && this == (Object)other;
         public override int GetHashCode() => id;
