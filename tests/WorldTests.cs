@@ -320,6 +320,25 @@ public class WorldTests
     }
 
     [Fact]
+    public void AllyFightsAnAggressiveBotController()
+    {
+        Play.Game(() => { Random.InitState(1); PlayerPrefs.SetInt("allyAmount", 1); });
+        F(1);
+        foreach (GameObject a in GameObject.FindGameObjectsWithTag("Animal")) if (a.name != "BotBee") Object.Destroy(a);
+        Transform bear = T("Bear");
+        Go(bear, 3.5f);
+        F(2);
+        Example.Click("neutralToAlly", "GetOverHere");
+        var bee = GameObject.Find("BotBee").GetComponent<BotForBossController>();
+        bee.transform.position = bear.position + new Vector3(2, 1, 0);
+        bee.healthCurrent = bee.healthMax - 1;
+        for (int i = 0; i < 600 && bee.healthCurrent == bee.healthMax - 1; i++) F(1);
+        Assert.Equal(bee.healthMax - 1 - bear.GetComponent<allyScript>().damage, bee.healthCurrent);
+        Assert.True(bee.agressive);
+        Assert.Empty(Play.Exceptions);
+    }
+
+    [Fact]
     public void RecruitRefusedWithoutAllyPoint()
     {
         Play.Game(() => Random.InitState(1));
