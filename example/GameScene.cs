@@ -38,9 +38,8 @@ internal static class GameScene
         player.tag = "Player";
         player.AddComponent<FlyingControl>().eatSound = new AudioClip();
         player.AddComponent<WalkingControl>();
-        var cc = Need<CharacterController>(player);
+        var cc = player.GetComponent<CharacterController>();   // added by FlyingControl's [RequireComponent]
         cc.center = Vector3.zero; cc.height = 2f; cc.radius = 0.5f;
-        Need<AudioSource>(player);
         player.AddComponent<Rigidbody>().useGravity = true;
         player.AddComponent<DamageCol>();
         var animator = player.AddComponent<Animator>();
@@ -291,12 +290,6 @@ internal static class GameScene
         nta.fadeToSex = fadeToSex;
         nta.textLvl = textLvl.gameObject;
         nta.allyConvas = GameWorld.AllyConvas;
-    }
-
-    static T Need<T>(GameObject go) where T : Component
-    {
-        T c = go.GetComponent<T>();
-        return c != null ? c : go.AddComponent<T>();
     }
 
     static SphereCollider Trigger(string name, Transform parent, Vector3 pos, float radius)

@@ -9,17 +9,14 @@ public static class GBNHZinit
 {
     public static float IntervalDelay = 60f;
     public static int IntervalRate = 1;
-    static readonly List<System.Action<bool>> listeners = new List<System.Action<bool>>();
-
     public static void AddOnLoadListener(System.Action<bool> listener)
     {
-        listeners.Add(listener);
         listener(true);
     }
 
+    // Listeners are told at once, so none is kept to drop.
     public static void RemoveOnLoadListener(System.Action<bool> listener)
     {
-        listeners.Remove(listener);
     }
 
     public static float GetDelay(string placement) { return IntervalDelay; }

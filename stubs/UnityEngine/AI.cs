@@ -7,11 +7,9 @@ namespace UnityEngine.AI
         Vector3 target;
         public float speed { get; set; } = 3.5f;
         public float acceleration { get; set; } = 8f;
-        public float stoppingDistance { get; set; }
         public bool updateRotation { get; set; } = true;
         public int areaMask { get; set; } = -1;
         public Vector3 velocity { get; set; }
-        public Vector3 destination { get => hasDestination ? target : transform.position; set => SetDestination(value); }
         public float remainingDistance => hasDestination ? Vector3.Distance(transform.position, target) : 0f;
 
         public bool SetDestination(Vector3 target)
@@ -25,7 +23,7 @@ namespace UnityEngine.AI
         {
             if (!enabled || !hasDestination) return;
             Vector3 pos = transform.position, to = target - pos;
-            if (to.magnitude <= stoppingDistance || speed <= 0f) { velocity = Vector3.zero; return; }
+            if (to.magnitude <= 0f || speed <= 0f) { velocity = Vector3.zero; return; }
             velocity = to.normalized * speed;
             transform.position = Vector3.MoveTowards(pos, target, speed * Time.deltaTime);
             Vector3 flat = new Vector3(to.x, 0f, to.z);

@@ -95,8 +95,6 @@ namespace UnityEngine
     {
         internal static Dictionary<string, Object> assets = new Dictionary<string, Object>();
         public static Object Load(string path) => assets.TryGetValue(path, out var o) && o ? o : null;
-        public static T Load<T>(string path) where T : Object => Load(path) as T;
-        public static Object Load(string path, System.Type type) { var o = Load(path); return type.IsInstanceOfType(o) ? o : null; }
         public static Object GetBuiltinResource(System.Type type, string path)
         {
             var o = (Object)System.Activator.CreateInstance(type, true);
@@ -111,16 +109,14 @@ namespace UnityEngine
     [System.AttributeUsage(System.AttributeTargets.Field)]
     public sealed class HeaderAttribute : System.Attribute
     {
-        public readonly string header;
-        public HeaderAttribute(string header) { this.header = header; }
+        public HeaderAttribute(string header) { }
     }
 
     [System.AttributeUsage(System.AttributeTargets.Class, AllowMultiple = true)]
     public sealed class RequireComponentAttribute : System.Attribute
     {
-        internal System.Type type0, type1;
-        public RequireComponentAttribute(System.Type requiredComponent) { type0 = requiredComponent; }
-        public RequireComponentAttribute(System.Type requiredComponent, System.Type requiredComponent2) { type0 = requiredComponent; type1 = requiredComponent2; }
+        internal System.Type type;
+        public RequireComponentAttribute(System.Type requiredComponent) { type = requiredComponent; }
     }
 
     [System.AttributeUsage(System.AttributeTargets.Class)]

@@ -75,7 +75,7 @@ namespace UnityEngine
             var go = m.go;
             if (hold || go.isAsset || m.destroyed || go.destroyed) return;
             bool act = go.activeInHierarchy;
-            if (!act) StopCoroutines(m, null, null);
+            if (!act) StopCoroutines(m, null);
             if (act && !m.awoken)
             {
                 m.awoken = true;
@@ -113,22 +113,13 @@ namespace UnityEngine
         {
             try
             {
-                if (!c.routine.MoveNext()) { Finish(c); return; }
+                if (!c.routine.MoveNext()) { c.done = true; return; }
             }
-            catch (System.Exception e) { Debug.LogException(e); Finish(c); return; }
+            catch (System.Exception e) { Debug.LogException(e); c.done = true; return; }
             c.wait = c.routine.Current;
             c.frame = Time.frameCount;
             if (c.wait is WaitForSeconds w) c.until = Time.t + w.seconds;
             else if (c.wait is WaitForSecondsRealtime r) c.until = Time.ut + r.seconds;
-            else if (c.wait is IEnumerator e) c.wait = StartCoroutine(c.owner, e);
-        }
-
-        // A coroutine waiting on a finished one goes on in the same frame, as in Unity.
-        static void Finish(Coroutine c)
-        {
-            c.done = true;
-            foreach (var w in coroutines.ToArray())
-                if (!w.done && w.wait == c && w.owner.go.activeInHierarchy && !w.owner.destroyed) Step(w);
         }
 
         static bool Ready(Coroutine c)
@@ -138,15 +129,14 @@ namespace UnityEngine
             {
                 case WaitForSeconds _: return Time.t >= c.until - 1e-5;
                 case WaitForSecondsRealtime _: return Time.ut >= c.until - 1e-5;
-                case Coroutine k: return k.done;
                 default: return true;
             }
         }
 
-        internal static void StopCoroutines(MonoBehaviour owner, IEnumerator routine, Coroutine one)
+        internal static void StopCoroutines(MonoBehaviour owner, IEnumerator routine)
         {
             foreach (var c in coroutines)
-                if (c.owner == (object)owner && (routine == null || c.routine == routine) && (one == null || c == one)) c.done = true;
+                if (c.owner == (object)owner && (routine == null || c.routine == routine)) c.done = true;
         }
 
         static void RunCoroutines()
@@ -199,7 +189,7 @@ namespace UnityEngine
                         catch (System.Exception e) { Debug.LogException(e); }
                     }
             RunCoroutines();
-            foreach (var m in Live()) if (EnsureStarted(m)) Call(m, "LateUpdate");
+            foreach (var m in Live()) EnsureStarted(m);   // what this frame created starts before the next one
             EndOfFrame();
         }
 
@@ -264,7 +254,7 @@ namespace UnityEngine
                 foreach (var x in all)
                 {
                     x.destroyed = true;
-                    foreach (var c in x.components) { c.destroyed = true; if (c is MonoBehaviour m) StopCoroutines(m, null, null); }
+                    foreach (var c in x.components) { c.destroyed = true; if (c is MonoBehaviour m) StopCoroutines(m, null); }
                     (x.isAsset ? assets : scene).Remove(x);
                 }
             }
@@ -275,7 +265,7 @@ namespace UnityEngine
                 {
                     if (m.live) { m.live = false; Call(m, "OnDisable"); }
                     if (m.awoken) Call(m, "OnDestroy");
-                    StopCoroutines(m, null, null);
+                    StopCoroutines(m, null);
                 }
                 c.destroyed = true;
                 c.go.components.Remove(c);
@@ -290,16 +280,10 @@ namespace UnityEngine
         }
 
         // ---- instantiate ----
-        internal static Object Clone(Object original, Transform parent, bool pose, Vector3 position, Quaternion rotation)
+        internal static Object Clone(Object original, bool pose, Vector3 position, Quaternion rotation)
         {
             if (!Object.Alive(original)) throw new System.ArgumentException("The Object you want to instantiate is null.");
-            var src = original as GameObject ?? (original as Component)?.go;
-            if (src == null)
-            {
-                var o = original.CloneRaw();
-                o.name = original.name + "(Clone)";
-                return o;
-            }
+            var src = original as GameObject ?? ((Component)original).go;
             var map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
             var copy = Copy(src, null, map);
             foreach (var kv in map)
@@ -308,8 +292,7 @@ namespace UnityEngine
                 if (kv.Value is Component k) k.OnCloned((Component)kv.Key);
             copy.name = src.name + "(Clone)";
             var t = copy.tr;
-            if (parent != null) t.SetParent(parent, false);
-            else { t.localPosition = src.tr.position; t.localRotation = src.tr.rotation; t.localScale = src.tr.lossyScale; }
+            t.localPosition = src.tr.position; t.localRotation = src.tr.rotation; t.localScale = src.tr.lossyScale;
             if (pose) { t.position = position; t.rotation = rotation; }
             RefreshTree(copy);
             return (Object)map[original];

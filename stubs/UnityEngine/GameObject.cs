@@ -81,8 +81,7 @@ namespace UnityEngine
         public Component AddComponent(System.Type type)
         {
             foreach (RequireComponentAttribute r in type.GetCustomAttributes(typeof(RequireComponentAttribute), true))
-                foreach (var req in new[] { r.type0, r.type1 })
-                    if (req != null && GetComponent(req) == null) AddComponent(req);
+                if (GetComponent(r.type) == null) AddComponent(r.type);
             if (typeof(Transform).IsAssignableFrom(type))
             {
                 if (type == typeof(RectTransform) && !(tr is RectTransform)) ReplaceTransform(new RectTransform());

@@ -12,14 +12,12 @@ namespace UnityEngine
         public Vector3 velocity { get; set; }
         public bool useGravity { get; set; } = true;
         public bool isKinematic { get; set; }
-        public float mass { get; set; } = 1f;
 
+        // The mass is 1, so an impulse adds the force to the velocity.
         public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force)
         {
             if (isKinematic) return;
-            float k = mode == ForceMode.Force || mode == ForceMode.Impulse ? 1f / mass : 1f;
-            if (mode == ForceMode.Force || mode == ForceMode.Acceleration) k *= Time.fixedDeltaTime;
-            velocity += force * k;
+            velocity += mode == ForceMode.Force || mode == ForceMode.Acceleration ? force * Time.fixedDeltaTime : force;
         }
     }
 
@@ -80,7 +78,6 @@ namespace UnityEngine
         public Vector3 center { get; set; }
         public float radius { get; set; } = 0.5f;
         public float height { get; set; } = 2f;
-        public bool isGrounded { get; private set; }
 
         internal override Shape World()
         {
@@ -109,23 +106,14 @@ namespace UnityEngine
             }
             Vector3 p = transform.position + motion;
             if (after < ground) p.y += ground - after;
-            isGrounded = after <= ground + 0.01f;
             transform.position = p;
         }
     }
 
     public class Collision
     {
-        internal Collision(PhysicsWorld.Body self, PhysicsWorld.Body other)
-        {
-            collider = other.c; gameObject = other.go; transform = other.t; rigidbody = other.rb;
-            relativeVelocity = (other.rb != null ? other.rb.velocity : Vector3.zero) - (self.rb != null ? self.rb.velocity : Vector3.zero);
-        }
-        public Collider collider { get; }
+        internal Collision(GameObject other) { gameObject = other; }
         public GameObject gameObject { get; }
-        public Transform transform { get; }
-        public Rigidbody rigidbody { get; }
-        public Vector3 relativeVelocity { get; }
         public Vector3 impulse => Vector3.zero;
     }
 
@@ -133,9 +121,7 @@ namespace UnityEngine
     {
         public Collider collider { get; set; }
         public Vector3 point { get; set; }
-        public Vector3 normal { get; set; }
         public float distance { get; set; }
-        public Transform transform => collider != null ? collider.transform : null;
     }
 
     public static class Physics
@@ -151,9 +137,9 @@ namespace UnityEngine
             foreach (Collider c in PhysicsWorld.All())
             {
                 if ((layerMask & (1 << c.gameObject.layer)) == 0) continue;
-                if (PhysicsWorld.Cast(c.World(), o, d, out float t, out Vector3 n) && t <= maxDistance && (!found || t < hitInfo.distance))
+                if (PhysicsWorld.Cast(c.World(), o, d, out float t) && t <= maxDistance && (!found || t < hitInfo.distance))
                 {
-                    hitInfo = new RaycastHit { collider = c, point = o + d * t, normal = n, distance = t };
+                    hitInfo = new RaycastHit { collider = c, point = o + d * t, distance = t };
                     found = true;
                 }
             }
@@ -163,7 +149,7 @@ namespace UnityEngine
 
     internal static class PhysicsWorld
     {
-        internal class Body { public Collider c; public GameObject go; public Transform t; public Rigidbody rb; public Shape s; }
+        class Body { public Collider c; public GameObject go; public Transform t; public Rigidbody rb; public Shape s; }
         class Contact { public bool trigger; public Body a, b; }
         static Dictionary<(Collider, Collider), Contact> contacts = new Dictionary<(Collider, Collider), Contact>();
 
@@ -230,7 +216,7 @@ namespace UnityEngine
         static void Send(Body to, Body other, string message, bool trigger)
         {
             if (to.go == null || !to.go.activeInHierarchy) return;
-            Engine.Send(to.go, message, trigger ? (object)other.c : new Collision(to, other));
+            Engine.Send(to.go, message, trigger ? (object)other.c : new Collision(other.go));
         }
 
         static bool Overlap(Shape p, Shape q)
@@ -270,27 +256,24 @@ namespace UnityEngine
             new Vector3(Mathf.Clamp(p.x, q.a.x, q.b.x), Mathf.Clamp(p.y, q.a.y, q.b.y), Mathf.Clamp(p.z, q.a.z, q.b.z));
 
         // Ray (unit direction d) against a shape; false if it misses or the origin is inside.
-        internal static bool Cast(Shape s, Vector3 o, Vector3 d, out float t, out Vector3 n)
+        internal static bool Cast(Shape s, Vector3 o, Vector3 d, out float t)
         {
-            t = 0f; n = Vector3.zero;
+            t = 0f;
             if (d == Vector3.zero) return false;
             if (s.box)
             {
                 float[] O = { o.x, o.y, o.z }, D = { d.x, d.y, d.z }, A = { s.a.x, s.a.y, s.a.z }, B = { s.b.x, s.b.y, s.b.z };
                 float near = float.NegativeInfinity, far = float.PositiveInfinity;
-                int axis = -1;
                 for (int i = 0; i < 3; i++)
                 {
                     if (Mathf.Abs(D[i]) < 1e-9f) { if (O[i] < A[i] || O[i] > B[i]) return false; continue; }
                     float t1 = (A[i] - O[i]) / D[i], t2 = (B[i] - O[i]) / D[i];
                     if (t1 > t2) { float x = t1; t1 = t2; t2 = x; }
-                    if (t1 > near) { near = t1; axis = i; }
+                    if (t1 > near) near = t1;
                     if (t2 < far) far = t2;
                 }
                 if (near > far || near <= 0f) return false;
-                float[] N = { 0f, 0f, 0f };
-                N[axis] = D[axis] > 0 ? -1f : 1f;
-                t = near; n = new Vector3(N[0], N[1], N[2]);
+                t = near;
                 return true;
             }
             if ((o - Closest(s.a, s.b, o)).magnitude <= s.r) return false;
@@ -301,7 +284,7 @@ namespace UnityEngine
             {   // sphere tracing: step by the distance to the capsule
                 Vector3 p = o + d * t, c = Closest(s.a, s.b, p);
                 float e = (p - c).magnitude - s.r;
-                if (e < 1e-5f) { n = (p - c).normalized; return true; }
+                if (e < 1e-5f) return true;
                 t += e;
             }
             return false;

@@ -37,19 +37,18 @@ namespace UnityEngine
             get => shared.Length > 0 ? shared[0] : null;
             set { if (shared.Length == 0) shared = new Material[1]; shared[0] = value; }
         }
-        public Material[] sharedMaterials { get => (Material[])shared.Clone(); set => shared = (Material[])value.Clone(); }
-        // Like Unity, reading material(s) gives this renderer its own copies the first time.
-        public Material material { get { Own(0); return sharedMaterial; } set => sharedMaterial = value; }
-        public Material[] materials
+        // Like Unity, reading material gives this renderer its own copy the first time.
+        public Material material
         {
-            get { for (int i = 0; i < shared.Length; i++) Own(i); return sharedMaterials; }
-            set => sharedMaterials = value;
+            get
+            {
+                Material m = sharedMaterial;
+                if (m != null && m.owner != this) sharedMaterial = m = new Material(m) { owner = this, name = m.name + " (Instance)" };
+                return m;
+            }
+            set => sharedMaterial = value;
         }
-        void Own(int i)
-        {
-            Material m = i < shared.Length ? shared[i] : null;
-            if (m != null && m.owner != this) shared[i] = new Material(m) { owner = this, name = m.name + " (Instance)" };
-        }
+        public Material[] materials { set => shared = (Material[])value.Clone(); }
     }
 
     public class MeshRenderer : Renderer { }

@@ -14,7 +14,6 @@ namespace UnityEngine
         internal Transform() { }
 
         public Transform parent { get => _parent; set => SetParent(value); }
-        public Transform root => _parent is null ? this : _parent.root;
         public int childCount => children.Count;
         public Transform GetChild(int index) => children[index];
 
@@ -47,8 +46,8 @@ namespace UnityEngine
         static Vector3 Div(Vector3 a, Vector3 b) =>
             new Vector3(b.x == 0 ? 0 : a.x / b.x, b.y == 0 ? 0 : a.y / b.y, b.z == 0 ? 0 : a.z / b.z);
 
-        public void SetParent(Transform p) => SetParent(p, true);
-        public void SetParent(Transform p, bool worldPositionStays)
+        // The world position, rotation and scale stay as they were.
+        public void SetParent(Transform p)
         {
             if (p == null) p = null;
             for (var t = p; t is not null; t = t._parent) if (t == this) return;
@@ -58,12 +57,9 @@ namespace UnityEngine
             _parent?.children.Remove(this);
             _parent = p;
             p?.children.Add(this);
-            if (worldPositionStays)
-            {
-                position = wp;
-                rotation = wr;
-                localScale = p is null ? ws : Div(ws, p.lossyScale);
-            }
+            position = wp;
+            rotation = wr;
+            localScale = p is null ? ws : Div(ws, p.lossyScale);
             if (was != go.activeInHierarchy) Engine.RefreshTree(go);
         }
 
