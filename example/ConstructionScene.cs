@@ -8,8 +8,10 @@
  *   Traffic: waypoints WP1 (30,0,0) -> WP2 (70,0,0) -> WP3 (70,0,40) -> WP4 (30,0,40) -> WP1;
  *     TrafficCar1 at (32,0,0) heading for WP1, TrafficCar2 at (70,0,38) heading for WP3;
  *     "BrakeZone" (breakzone trigger 8x2x10) at (70, 1, 20) on the WP2 -> WP3 leg.
- * The buttons' On Click targets: Game SetPause false (play/resume), Game SetPause true (pause),
- * Game LoadMenu, Game LoadLevelsMenu, Game ReloadLevel.
+ * Buttons tapped with "click NAME": ButtonPlay (Game SetPause false, hides the tutorial), ButtonPause
+ * (Game SetPause true, shows the pause screen), ButtonResume (hides it, Game SetPause false),
+ * ButtonMenu (Game LoadMenu), ButtonLevels (Game LoadLevelsMenu), ButtonRestart / ButtonRetry
+ * (Game ReloadLevel). `dotnet run --project example construction N` plays level N.
  */
 using System.Collections.Generic;
 using UnityEngine;
@@ -58,26 +60,26 @@ internal static class ConstructionScene
         Text score = Make.Text("TextScore", screenGame.transform, "Score: 0");
         Text time = Make.Text("TextTime", screenGame.transform, "Time: 0");
         Make.Inactive(time.gameObject);
-        Make.Button("ButtonPause", screenGame.transform);
+        Button pause = Make.Button("ButtonPause", screenGame.transform);
 
         GameObject screenPause = Make.Inactive(Make.Obj("ScreenPause", canvas));
         Make.Text("PauseTitle", screenPause.transform, "PAUSE");
-        Make.Button("ButtonResume", screenPause.transform);
-        Make.Button("ButtonMenu", screenPause.transform);
-        Make.Button("ButtonRestart", screenPause.transform);
+        Button resume = Make.Button("ButtonResume", screenPause.transform);
+        Button menu = Make.Button("ButtonMenu", screenPause.transform);
+        Button restart = Make.Button("ButtonRestart", screenPause.transform);
 
         GameObject screenWin = Make.Inactive(Make.Obj("ScreenWin", canvas));
         Make.Text("WinTitle", screenWin.transform, "LEVEL COMPLETE");
         Make.Image("stars", screenWin.transform);
-        Make.Button("ButtonLevels", screenWin.transform);
+        Button levelsMenu = Make.Button("ButtonLevels", screenWin.transform);
 
         GameObject screenLose = Make.Inactive(Make.Obj("ScreenLose", canvas));
         Make.Text("LoseTitle", screenLose.transform, "LEVEL FAILED");
-        Make.Button("ButtonRetry", screenLose.transform);
+        Button retry = Make.Button("ButtonRetry", screenLose.transform);
 
         GameObject screenTut = Make.Obj("ScreenTut", canvas);
         foreach (string n in new[] { "Title", "TitleSh", "Txt", "TxtSh" }) Make.Text(n, screenTut.transform);
-        Make.Button("ButtonPlay", screenTut.transform);
+        Button play = Make.Button("ButtonPlay", screenTut.transform);
 
         var wps = new WP[4];
         Vector3[] wpPos = { new Vector3(30, 0, 0), new Vector3(70, 0, 0), new Vector3(70, 0, 40), new Vector3(30, 0, 40) };
@@ -114,6 +116,15 @@ internal static class ConstructionScene
         game.screenTut = screenTut;
         game.textScore = score.gameObject;
         game.textTime = time.gameObject;
+
+        // The buttons' On Click, as the editor wires them.
+        play.onClick.AddListener(() => { game.SetPause(false); screenTut.SetActive(false); });
+        pause.onClick.AddListener(() => { game.SetPause(true); screenPause.SetActive(true); });
+        resume.onClick.AddListener(() => { screenPause.SetActive(false); game.SetPause(false); });
+        menu.onClick.AddListener(game.LoadMenu);
+        levelsMenu.onClick.AddListener(game.LoadLevelsMenu);
+        restart.onClick.AddListener(game.ReloadLevel);
+        retry.onClick.AddListener(game.ReloadLevel);
     }
 
     static void Uroz(string name, Transform level, Vector3 pos)

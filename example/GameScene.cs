@@ -11,7 +11,9 @@
  * SP_upgradeMenu BTN_UpgradeSkill N / BTN_BuyExp, Skin0..Skin2 buyTexture / buyColor,
  * FallAttackButton(Clone) Attack. Buttons tapped with "click NAME": BtnUpgrades, BtnSkills, BtnShop,
  * BtnPause, BtnResume, CloseUpgradePanel / CloseSP_upgradeMenu / CloseShopPanel, BtnUpDamage ..
- * BtnUpRegen, BtnHeal, BtnSwipe, BtnBeckAttack. A new game starts paused under the tutorial: tap
+ * BtnUpRegen, BtnHeal, BtnSwipe, BtnBeckAttack, BtnFly, BtnGround, BtnTurbo, BtnAttack, BtnFood,
+ * BtnNest (CreateEggs), BtnGold (AddGold), BtnGetAlly / BtnGetChild (neutralToAlly GetOverHere);
+ * BtnDown and BtnSearch have no On Click. A new game starts paused under the tutorial: tap
  * BtnTutorDone (SaveTutor, ChangeState Play).
  */
 using UnityEngine;
@@ -233,6 +235,12 @@ internal static class GameScene
             int index = i;
             OnClick(spButtons[i], () => sp.BTN_UpgradeSkill(index));
         }
+        var hud = new (GameObject, UnityEngine.Events.UnityAction)[]
+        {
+            (btnFly, pc.Fly), (btnGround, pc.Ground), (btnTurbo, pc.PlayerTurbo), (btnAttack, pc.PlayerAttack), (btnFood, pc.PlayerFood),
+            (btnNest, pc.CreateEggs), (btnGold, pc.AddGold), (btnGetAlly, nta.GetOverHere), (btnGetChild, nta.GetOverHere),
+        };
+        foreach (var (button, call) in hud) OnClick(button.GetComponent<Button>(), call);
 
         // 7. Fall-attack marks.
         var fall = Make.Add<FallAttackController>("FallAttackController", canvas);

@@ -1,8 +1,9 @@
 /*
  * The "menu" scene (build index 1): the text styles table, the analytics object, the menu canvas
  * (mode panel, level list with a lock overlay on each of the 10 levels, loading text), the debug
- * console overlay and the MenuManager. The buttons' On Click targets: MenuManager LoadSurvival,
- * MenuManager LoadLevel N, MenuManager OpenGameURL URL, ButtonMoreGames Event NAME (FlurryWrapper).
+ * console overlay and the MenuManager. Buttons tapped with "click NAME": ButtonSurvival (MenuManager
+ * LoadSurvival), ButtonLevels (hides the mode panel, shows the level list), Level1..Level10
+ * (MenuManager LoadLevel N), ButtonMoreGames (FlurryWrapper Event, then MenuManager OpenGameURL).
  */
 using UnityEngine;
 using UnityEngine.UI;
@@ -29,8 +30,9 @@ internal static class MenuScene
         Make.Set(title.gameObject.AddComponent<LANRIDORTextLocalizator>(), "textKey", "menu_title");
 
         Transform modes = Make.Obj("Modes", canvas).transform;
-        Label("LabelSurvival", Make.Button("ButtonSurvival", modes).transform, "SURVIVAL", TextStyleType.Button);
-        Label("LabelLevels", Make.Button("ButtonLevels", modes).transform, "LEVELS", TextStyleType.Button);
+        Button survival = Make.Button("ButtonSurvival", modes), levels = Make.Button("ButtonLevels", modes);
+        Label("LabelSurvival", survival.transform, "SURVIVAL", TextStyleType.Button);
+        Label("LabelLevels", levels.transform, "LEVELS", TextStyleType.Button);
         Button more = Make.Button("ButtonMoreGames", modes);
         more.gameObject.AddComponent<FlurryWrapper>();
         Label("LabelMoreGames", more.transform, "MORE GAMES", TextStyleType.Button);
@@ -38,9 +40,10 @@ internal static class MenuScene
         Transform lvls = Make.Obj("Lvls", canvas).transform;
         Label("LvlsTitle", lvls, "SELECT LEVEL", TextStyleType.TitleContent);
         var locked = new GameObject[10];
+        var levelButtons = new Button[10];
         for (int i = 1; i <= 10; i++)
         {
-            Transform b = Make.Button("Level" + i, lvls).transform;
+            Transform b = (levelButtons[i - 1] = Make.Button("Level" + i, lvls)).transform;
             Label("LabelLevel" + i, b, i.ToString(), TextStyleType.BigButton);
             locked[i - 1] = Make.Image("Locked" + i, b).gameObject;
         }
@@ -60,6 +63,16 @@ internal static class MenuScene
         menu.modes = modes.gameObject;
         menu.lvls = lvls.gameObject;
         menu.locked = locked;
+
+        // The buttons' On Click, as the editor wires them.
+        survival.onClick.AddListener(menu.LoadSurvival);
+        levels.onClick.AddListener(() => { modes.gameObject.SetActive(false); lvls.gameObject.SetActive(true); });
+        for (int i = 0; i < 10; i++)
+        {
+            int level = i + 1;
+            levelButtons[i].onClick.AddListener(() => menu.LoadLevel(level));
+        }
+        more.onClick.AddListener(() => { more.GetComponent<FlurryWrapper>().Event("More Games"); menu.OpenGameURL("https://example.com/more-games"); });
     }
 
     static TStyle Style(TextStyleType type, Color color, int size, bool shadow, bool outline)

@@ -2,7 +2,8 @@
  * Does Unity's part for a console: registers the scenes and assets, loads the first scene, then runs
  * the player's commands from standard input: "frames N", "click OBJECT METHOD [ARG ...]" (what a
  * button's On Click does), "click BUTTON" (a tap on a Button, running what the scene wired to it)
- * and "screen" (the active Texts and Images, as text).
+ * and "screen" (the active Texts, and the active Images with fill and colour, as text).
+ * "construction LEVEL" on the command line saves LEVEL as the construction game's "pclevel" first.
  */
 using System.Globalization;
 using System.IO;
@@ -27,7 +28,8 @@ public static class Example
         EngineHost.Assets(() => { GameWorld.BuildAssets(); ConstructionScene.BuildAssets(); });
         before?.Invoke();
         Application.LoadLevel(scene);
-        EngineHost.Frame();
+        // The first frame loads the scene; the second starts its objects, as Unity does before any input.
+        EngineHost.RunFrames(2);
     }
 
     // Everything printed while the command runs (the game's logs included) is returned as well.
@@ -92,6 +94,7 @@ public static class Example
         if (t == typeof(float)) return float.Parse(s, inv);
         if (t == typeof(bool)) return bool.Parse(s);
         if (t == typeof(string)) return s;
+        if (t.IsEnum) return System.Enum.Parse(t, s);
         if (t == typeof(Vector2))
         {
             string[] xy = s.Split(',');
@@ -107,13 +110,16 @@ public static class Example
         foreach (Text t in Object.FindObjectsOfType<Text>())
             if (t.isActiveAndEnabled && t.GetComponentInParent<Canvas>() != null) sb.Append("Text ").Append(t.gameObject.name).Append(": ").Append(t.text).Append('\n');
         foreach (Image im in Object.FindObjectsOfType<Image>())
-            if (im.isActiveAndEnabled && im.GetComponentInParent<Canvas>() != null) sb.Append("Image ").Append(im.gameObject.name).Append(": fill ").Append(im.fillAmount.ToString("0.00", CultureInfo.InvariantCulture)).Append('\n');
+            if (im.isActiveAndEnabled && im.GetComponentInParent<Canvas>() != null) sb.Append("Image ").Append(im.gameObject.name).Append(": fill ").Append(N(im.fillAmount))
+                    .Append(" colour ").Append(N(im.color.r)).Append(',').Append(N(im.color.g)).Append(',').Append(N(im.color.b)).Append(',').Append(N(im.color.a)).Append('\n');
         return sb.ToString();
     }
 
+    static string N(float v) => v.ToString("0.00", CultureInfo.InvariantCulture);
+
     static void Main(string[] args)
     {
-        Start(args.Length > 0 ? args[0] : "menu");
+        Start(args.Length > 0 ? args[0] : "menu", args.Length > 1 ? () => PlayerPrefs.SetInt("pclevel", int.Parse(args[1])) : null);
         string line;
         while ((line = System.Console.ReadLine()) != null)
             if (line.Trim().Length > 0) Run(line);

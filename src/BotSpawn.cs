@@ -12,7 +12,9 @@ public class BotSpawn : MonoBehaviour
     public void SpawnBot()
     {
         Debug.Log("Spawnnn");
-        g = Instantiate(Resources.Load("Bots/" + PrefabNames[Random.Range(0, PrefabNames.Length)]), transform.position + new Vector3(20, transform.position.y + 5, 0), Quaternion.Euler(new Vector3(0, Random.Range(0, 359), 0))) as GameObject;
+        Object pf = Resources.Load("Bots/" + PrefabNames[Random.Range(0, PrefabNames.Length)]);
+        g = Instantiate(pf, transform.position + new Vector3(20, transform.position.y + 5, 0), Quaternion.Euler(new Vector3(0, Random.Range(0, 359), 0))) as GameObject;
+        g.name = pf.name;
     }
 
     void Update()

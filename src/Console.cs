@@ -1,7 +1,7 @@
 /*
  * On-screen debug overlay that mirrors every Unity log message as coloured UI text, or instead
  * shows a smoothed FPS readout. Start builds the info box and the log holder, then subscribes
- * HandleUnityLog to Application.logMessageReceived; HandleUnityLog formats each message and passes
+ * HandleUnityLog to Application.logMessageReceived until OnDestroy; HandleUnityLog formats each message and passes
  * it to PrintMessage. textList holds every message, but only entries from index lastLog onward
  * have a live text object. ChangeMode and the TempLog expiry in Update move lastLog forward.
  * Messages are written to PlayerPrefs on every tenth entry and read back by LoadLogs.
@@ -107,6 +107,11 @@ public class Console : MonoBehaviour
         // through HandleUnityLog; SaveLogs' print therefore adds one more entry right after each
         // save.
         Application.logMessageReceived += HandleUnityLog;
+    }
+
+    void OnDestroy()
+    {
+        Application.logMessageReceived -= HandleUnityLog;
     }
 
     void Update()

@@ -287,16 +287,19 @@ public class GameManager : MonoBehaviour
 
     /// <summary>
     /// Winning level 3 sets LevelEnded to 3 and LevelCurrent to 4. SavePlayerData then raises
-    /// MaxOpenLevel to 4 if it was lower, which unlocks that level in the menu. ADS_Timer stores
+    /// MaxOpenLevel to 4 if it was lower, which unlocks that level in the menu; winning level 10 keeps
+    /// it current. isPause keeps the world frozen under the win screen. ADS_Timer stores
     /// Time.time modulo 180, a value from 0 up to but not including 180.
     /// </summary>
     public void Win()
     {
         playerInfo.LevelEnded = playerInfo.LevelCurrent;
-        playerInfo.LevelCurrent++;
+        if (playerInfo.LevelCurrent < 10)
+            playerInfo.LevelCurrent++;
         SavePlayerData();
         gameState = GameState.Win;
         Time.timeScale = 0;
+        isPause = true;
         screenGame.SetActive(false);
         screenWin.SetActive(true);
         PlayerPrefs.SetFloat("ADS_Timer", Time.time % 180);

@@ -492,6 +492,7 @@ public class PlayerController : MonoBehaviour
         healthCurrent = healthMax;
         energyCurrent = energyMax;
         foodCurrent = foodMax;
+        PlayerPrefs.SetInt("Dead", 0);
 
         GameManager.Instance.screenGame.SetActive(true);
         gm.screenLose.SetActive(false);

@@ -163,7 +163,7 @@ public class allyScript : MonoBehaviour
     {
         if (isAlly) { 
             if (coll.CompareTag("Animal")) { 
-                if (enemy == null)
+                if (enemy == null && coll.GetComponent<BotController>() != null)
             {
                 enemy = coll.gameObject;
             }

@@ -44,10 +44,11 @@ public class AnywhereTests
         Assert.Equal(Tint(Color.white), GameObject.Find("LogLog: hi // ").GetComponent<Text>().color);
         Assert.Equal(Tint(Color.yellow), GameObject.Find("WarningLog: careful // ").GetComponent<Text>().color);
         Assert.Equal(Tint(Color.red), GameObject.Find("ErrorLog: bad // ").GetComponent<Text>().color);
-        console.ChangeMode(Console.Mode.Info);
+        Example.Click("Console", "ChangeMode", "Info");
         Example.Frames(200);
         string s = Example.Screen();
         Assert.Contains("Text fpsText: 20.0 ms (50 fps)", s);
+        Assert.Contains("Image InfoBox: fill 1.00 colour 0.00,0.00,0.00,0.30", s);
         Assert.DoesNotContain("careful", s);
         Assert.Empty(Play.Exceptions);
     }

@@ -29,7 +29,7 @@ public class MenuSessionTests
     static void Level(int n, System.Action prefs = null)
     {
         Go("construction", () => { Set("pclevel", n); prefs?.Invoke(); });
-        C("Game", "SetPause", "false");
+        Example.Tap("ButtonPlay");
     }
 
     // The player's truck reaches checkpoint i, one after another.
@@ -75,11 +75,14 @@ public class MenuSessionTests
     public void OpenedLevelStartsGameLockedIgnored()
     {
         Go("menu", () => Set("MaxOpenLevel", 3));
-        C("MenuManager", "LoadLevel", "4");
+        Example.Tap("ButtonLevels");
+        Assert.Contains("Text LvlsTitle", S);
+        Assert.DoesNotContain("ButtonSurvival", S);
+        Example.Tap("Level4");
         Example.Frames(1);
         Assert.NotNull(Menu);
         Assert.False(PlayerPrefs.HasKey("LevelCurrent"));
-        C("MenuManager", "LoadLevel", "3");
+        Example.Tap("Level3");
         Example.Frames(1);
         Assert.Null(Menu);
         Assert.Equal(0, P("GAMEMODE"));
@@ -91,8 +94,9 @@ public class MenuSessionTests
     public void SurvivalSavesModeAndStartsGame()
     {
         Go("menu", () => Set("LevelCurrent", 2));
-        C("MenuManager", "LoadSurvival");
-        Example.Frames(1);
+        Example.Tap("ButtonSurvival");
+        // The menu's console stops listening when the menu goes.
+        Assert.DoesNotContain("in a log handler", Example.Run("frames 5"));
         Assert.Equal(1, P("GAMEMODE"));
         Assert.Equal(2, P("LevelCurrent"));
         Assert.Contains(Analytics.AnalyticsService.Events, e => e.Key == "Start Mode Survival");
@@ -104,7 +108,8 @@ public class MenuSessionTests
     public void MoreGamesOpensUrl()
     {
         Go("menu");
-        Assert.Contains("OpenURL: https://a.b", Example.Run("click MenuManager OpenGameURL https://a.b"));
+        Assert.Contains("OpenURL: https://example.com/more-games", Example.Run("click ButtonMoreGames"));
+        Assert.Equal("More Games", Analytics.AnalyticsService.Events.Last().Key);
         Game();
         Assert.Contains("OpenURL: https://c.d", Example.Run("click GameManager OpenGameURL https://c.d"));
     }
@@ -149,10 +154,12 @@ public class MenuSessionTests
     [Fact]
     public void TutorialGrantGivenOnlyOnce()
     {
-        Go("game");
+        // The first taps come after the scene's objects have started.
+        Play.Start("game");
         Example.Tap("BtnTutorDone");
+        C("GameManager", "UpgradeButton", "fd");
         C("GameManager", "SaveTutor");
-        Assert.Equal(100000, Play.Gm.playerInfo.xpCurrency);
+        Assert.Equal(100000 - 200, Play.Gm.playerInfo.xpCurrency);
         Go("game", () => Set("money", 100));
         Example.Tap("BtnTutorDone");
         Assert.Equal(0, Play.Gm.playerInfo.xpCurrency);
@@ -186,12 +193,25 @@ public class MenuSessionTests
         Assert.Equal(4, P("MaxOpenLevel"));
         Assert.Contains("Text WinTitle: YOU WIN", S);
         Assert.DoesNotContain("CurrencyText", S);
+        Example.Frames(5);
         Assert.Equal(0f, Time.timeScale);
         C("GameManager", "LoadMenu", "1");
         Example.Frames(2);
         Assert.True(Menu.lvls.activeSelf);
         Assert.False(Menu.locked[3].activeSelf);
         Assert.True(Menu.locked[4].activeSelf);
+        Assert.Empty(Play.Exceptions);
+    }
+
+    [Fact]
+    public void WinAtTenKeepsTenAndMenuOpens()
+    {
+        Game(() => { Set("LevelCurrent", 10); Set("MaxOpenLevel", 10); });
+        C("GameManager", "WINWIN");
+        Assert.Equal(10, P("LevelCurrent"));
+        C("GameManager", "LoadMenu", "1");
+        Example.Frames(2);
+        Assert.True(Menu.lvls.activeSelf);
         Assert.Empty(Play.Exceptions);
     }
 
@@ -227,6 +247,7 @@ public class MenuSessionTests
         Assert.Equal(1, P("Dead"));
         C("GameManager", "NewLife");
         Example.Frames(30);
+        Assert.Equal(0, P("Dead"));
         Assert.Equal(140, Play.Player.healthCurrent);
         Assert.Contains("Text CurrencyText: 40", S);
         Assert.False(Play.Gm.screenLose.activeSelf);
@@ -248,7 +269,14 @@ public class MenuSessionTests
         Assert.Contains("Text Title: LEVEL 2", S);
         Assert.Contains("Text Txt: Score 185 points.", S);
         Assert.Equal(0f, Time.timeScale);
-        C("Game", "SetPause", "false");
+        Example.Tap("ButtonPlay");
+        Assert.DoesNotContain("Text Title", S);
+        Example.Tap("ButtonPause");
+        Example.Frames(5);
+        Assert.Contains("Text PauseTitle: PAUSE", S);
+        Assert.Equal(0f, Time.timeScale);
+        Example.Tap("ButtonResume");
+        Assert.Equal(1f, Time.timeScale);
         C("Game", "AddScore", "185");
         Assert.Contains("Text TextScore: Score: 185/185", S);
         Example.Frames(30);
@@ -257,7 +285,7 @@ public class MenuSessionTests
         Assert.Equal(2, P("pelevel"));
         Assert.Same(G.stars[3], Stars);
         Assert.Equal(0f, Time.timeScale);
-        C("Game", "LoadMenu");
+        Example.Tap("ButtonLevels");
         Example.Frames(1);
         Assert.NotNull(Menu);
         Assert.Empty(Play.Exceptions);
@@ -297,6 +325,10 @@ public class MenuSessionTests
         Assert.False(G.screenLose.activeSelf);
         Example.Frames(100);
         Assert.True(G.screenLose.activeSelf);
+        Example.Tap("ButtonRetry");
+        Example.Frames(2);
+        Assert.Contains("Text Title: LEVEL 6", S);
+        Assert.False(G.screenLose.activeSelf);
     }
 
     [Fact]

@@ -59,7 +59,7 @@ public class PlayerTests
     public void FlyTurboAndLandShowGroundButtonOverGroundOnly()
     {
         G();
-        C("Fly");
+        Example.Tap("BtnFly");
         Example.Frames(40);
         Assert.False(P.isGround);
         Assert.True(Active("BtnTurbo") && Active("BtnGround") && !Active("BtnFly"));
@@ -67,7 +67,7 @@ public class PlayerTests
         Assert.InRange(Pos.z, 32f, 48f);
         Assert.False(Active("BtnGround"));
         float z = Pos.z;
-        C("PlayerTurbo");
+        Example.Tap("BtnTurbo");
         Assert.Equal(85, P.energyCurrent);
         Assert.True(P.trails.activeSelf);
         Example.Frames(10);
@@ -76,7 +76,7 @@ public class PlayerTests
         Assert.False(P.isTurbo || P.trails.activeSelf);
         Assert.Equal(1f, P.fc.flyingSpeed, 3);
         Assert.True(Pos.z > 60 && Active("BtnGround"));
-        C("Ground");
+        Example.Tap("BtnGround");
         Example.Frames(31);
         Assert.True(P.isGround && Active("BtnFly") && !Active("BtnTurbo"));
         Assert.Empty(Play.Exceptions);
@@ -141,7 +141,7 @@ public class PlayerTests
         var wolf = GameObject.Find("Wolf").GetComponent<NewBotController>();
         wolf.transform.position = new Vector3(0, 0.5f, 1.5f);
         Example.Frames(2);
-        C("PlayerAttack");
+        Example.Tap("BtnAttack");
         Example.Frames(2);
         Assert.True(wolf.health <= 0);
         Assert.Equal(20, Info.xpCurrency);
@@ -210,7 +210,7 @@ public class PlayerTests
         C("SetJoy", "0,0");
         Assert.True(Active("BtnFood"));
         P.foodCurrent = 50;
-        C("PlayerFood");
+        Example.Tap("BtnFood");
         Assert.False(Active("BtnFood"));
         Example.Frames(1);
         Assert.Equal(60, P.foodCurrent);
@@ -229,6 +229,8 @@ public class PlayerTests
         Example.Frames(60);
         GameObject rat = GameObject.Find("Rat");
         Assert.NotNull(rat.GetComponent<NewBotController>().button);
+        // A heading at which the ray to the rat starts on the surface of the player's PTC trigger.
+        P.player.transform.rotation = Quaternion.Euler(0, 15, 0);
         Example.Click("FallAttackButton(Clone)", "Attack");
         Assert.Equal(90, P.energyCurrent);
         Example.Frames(20);

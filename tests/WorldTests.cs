@@ -42,7 +42,7 @@ public class WorldTests
         Go(T("Nest"), 1.5f);
         F(2);
         Assert.True(Shows("BtnNest"));
-        Gm("CreateEggs");
+        Example.Tap("BtnNest");
         F(150);
         Assert.Contains("NestingFill: fill 0.5", Example.Screen());
         Assert.False(PlayerPrefs.HasKey("Nest"));
@@ -51,6 +51,10 @@ public class WorldTests
         Assert.Equal(1, PlayerPrefs.GetInt("Nest"));
         Assert.Equal(200, Info.xpCurrency);
         Assert.False(Shows("NestingFill") || Shows("BtnNest") || Pc.isNesting);
+        // The nest stays the nearest one: laying again stops at its eggs.
+        Gm("CreateEggs");
+        F(2);
+        Assert.False(Pc.isNesting);
         Assert.Empty(Play.Exceptions);
     }
 
@@ -137,7 +141,7 @@ public class WorldTests
     [Fact]
     public void BossBeeChasesStingsDiesCompletesMissionAndStopsSpawnPoint()
     {
-        Play.Game(() => { Random.InitState(9); PlayerPrefs.SetInt("Horn", 1); });
+        Play.Game(() => { Random.InitState(2); PlayerPrefs.SetInt("Horn", 1); });
         F(1);
         Gm("GetMission", "2", "Bee");
         Assert.Equal(1, Play.Gm.GetComponent<MissionManager>().killMax);
@@ -233,12 +237,18 @@ public class WorldTests
         Assert.Equal("Rat", rat.name);
         Assert.Same(rat.gameObject, Play.Find<FallAttackButton>("FallAttackButton(Clone)").target);
         F(190);
-        Assert.Equal(0, Count("Dog(Clone)"));
+        Assert.Equal(0, Count("Dog"));
         F(10);
-        Assert.True((T("Dog(Clone)").position - new Vector3(-20, 0.4f, 20)).magnitude < 0.5f);
+        Transform dog = T("Dog");
+        Assert.True((dog.position - new Vector3(-20, 0.4f, 20)).magnitude < 0.5f);
+        // The dog's kill counts where the pause screen reads it.
+        dog.GetComponent<NewBotController>().TakeDamage(1000);
+        Example.Tap("BtnPause");
+        Assert.Contains("Text DogKills: Dog: 1", Example.Screen());
+        Example.Tap("BtnResume");
         Gm("Fly");
         F(600);
-        Assert.Equal(1, Count("Dog(Clone)"));
+        Assert.Equal(0, Count("Dog"));
         Assert.Empty(Play.Exceptions);
     }
 
@@ -296,13 +306,21 @@ public class WorldTests
         Go(bear, 3.5f);
         F(2);
         Assert.True(Shows("BtnGetAlly"));
-        Example.Click("neutralToAlly", "GetOverHere");
+        Example.Tap("BtnGetAlly");
         Assert.True(bear.CompareTag("ally") && bear.GetComponent<allyScript>().isAlly);
         Assert.Equal((0, 1, 1), (Info.allyAmount, Info.MyAlly, Info.childAmount));
         Assert.Equal("Player and another bear are good friends now", Analytics.AnalyticsService.Events.Last().Key);
+        // The recruit leaves the bear as the stored target: the first tap of the cub button does nothing;
+        // after leaving and coming back it works.
         F(30);
+        Example.Tap("BtnGetChild");
+        F(1);
+        Assert.Null(GameObject.Find("hChild(Clone)"));
+        Go(T("Deer"), 3);
+        Go(bear, 3.5f);
+        F(2);
         Assert.True(Shows("BtnGetChild"));
-        Example.Click("neutralToAlly", "GetOverHere");
+        Example.Tap("BtnGetChild");
         F(1);
         var cub = GameObject.Find("hChild(Clone)");
         Assert.True(cub.CompareTag("ally") && cub.GetComponent<allyScript>().iAmYourChild);
@@ -420,7 +438,11 @@ public class WorldTests
         Assert.Contains(T("Deer").Find("Body").GetComponent<SkinnedMeshRenderer>().sharedMaterial, Play.Find<RandomMaterial>("Deer").mats);
         Assert.Contains(T("Fox").Find("Body").GetComponent<SkinnedMeshRenderer>().sharedMaterial.GetTexture("_MainTex"), Play.Find<RandomTexture>("Fox").text);
         var anim = Play.Find<Animation>("Squirrel");
-        Assert.Contains(Play.Find<panpam>("Squirrel").nameAnim, anim.IsPlaying);
+        string[] clips = Play.Find<panpam>("Squirrel").nameAnim;
+        var played = new System.Collections.Generic.HashSet<string>();
+        Example.Tap("BtnTutorDone");
+        for (int i = 0; i < 300; i++) { F(1); played.Add(clips.Single(anim.IsPlaying)); }
+        Assert.True(played.Count > 1);
         Assert.Empty(Play.Exceptions);
     }
 

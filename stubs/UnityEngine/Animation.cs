@@ -1,5 +1,5 @@
 // Stand-in for Unity's legacy Animation and the Animator (the engine isn't here): nothing animates;
-// Animation remembers the clip last played, Animator keeps its parameters.
+// Animation plays the clip last started for its state's length, Animator keeps its parameters.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -14,6 +14,7 @@ namespace UnityEngine
     {
         Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
         string current;
+        float end;
         public AnimationState this[string name]
         {
             get
@@ -22,9 +23,9 @@ namespace UnityEngine
                 return s;
             }
         }
-        public bool Play(string animation) { current = animation; return true; }
-        public void CrossFade(string animation) { current = animation; }
-        public bool IsPlaying(string name) => name == current;
+        public bool Play(string animation) { current = animation; end = Time.time + this[animation].length; return true; }
+        public void CrossFade(string animation) { if (!IsPlaying(animation)) Play(animation); }   // a playing clip isn't restarted
+        public bool IsPlaying(string name) => name == current && Time.time < end;
         internal override void OnCloned(Component original)
         {
             var copy = new Dictionary<string, AnimationState>();

@@ -176,7 +176,8 @@ namespace UnityEngine
         }
 
         // Once per frame: OnTrigger*/OnCollision* messages to both objects of every pair that starts,
-        // keeps or stops overlapping (exits first).
+        // keeps or stops overlapping (exits first). As in Unity, a trigger pair whose collider was disabled,
+        // deactivated or destroyed is dropped with no exit (re-enabled, it enters again).
         internal static void Step()
         {
             var bodies = All().ConvertAll(c => new Body { c = c, go = c.gameObject, t = c.transform, rb = c.attachedRigidbody, s = c.World() });
@@ -193,7 +194,8 @@ namespace UnityEngine
             var before = contacts;
             contacts = now;
             foreach (var kv in before)
-                if (!now.TryGetValue(kv.Key, out Contact k) || k.trigger != kv.Value.trigger)
+                if ((!now.TryGetValue(kv.Key, out Contact k) || k.trigger != kv.Value.trigger)
+                    && (!kv.Value.trigger || Live(kv.Key.Item1) && Live(kv.Key.Item2)))
                     Both(kv.Value, kv.Value.trigger ? "OnTriggerExit" : "OnCollisionExit");
             foreach (var kv in now)
             {
@@ -206,6 +208,8 @@ namespace UnityEngine
                 else if (!had) Both(kv.Value, "OnCollisionEnter");
             }
         }
+
+        static bool Live(Collider c) => c && c.enabled && c.gameObject.activeInHierarchy;
 
         static void Both(Contact k, string message)
         {
@@ -255,7 +259,9 @@ namespace UnityEngine
         static Vector3 ClampBox(Shape q, Vector3 p) =>
             new Vector3(Mathf.Clamp(p.x, q.a.x, q.b.x), Mathf.Clamp(p.y, q.a.y, q.b.y), Mathf.Clamp(p.z, q.a.z, q.b.z));
 
-        // Ray (unit direction d) against a shape; false if it misses or the origin is inside.
+        // Ray (unit direction d) against a shape; false if it misses or the origin is inside or on it,
+        // within rounding (Edge).
+        const float Edge = 1e-4f;
         internal static bool Cast(Shape s, Vector3 o, Vector3 d, out float t)
         {
             t = 0f;
@@ -272,11 +278,11 @@ namespace UnityEngine
                     if (t1 > near) near = t1;
                     if (t2 < far) far = t2;
                 }
-                if (near > far || near <= 0f) return false;
+                if (near > far || near <= Edge) return false;
                 t = near;
                 return true;
             }
-            if ((o - Closest(s.a, s.b, o)).magnitude <= s.r) return false;
+            if ((o - Closest(s.a, s.b, o)).magnitude <= s.r + Edge) return false;
             Vector3 m = Mid(s);
             float reach = Reach(s), tc = Vector3.Dot(m - o, d);
             if ((m - o).sqrMagnitude - tc * tc > reach * reach || tc + reach < 0f) return false;
