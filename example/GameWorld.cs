@@ -7,7 +7,7 @@
  *   Car (tag "Auto", trigger) (-40,1,-20).
  *   _Bots (0,0,0): parent of what SpawnBot and BotGenerate create.
  *   Walking bots have their pivot at the capsule's centre, r above the ground (so spawners sit at that height):
- *   SpawnBotInit (0,0,0): VillageCenter (-150,0,150), radius 900 read as VillageRadiusSqr (30 m);
+ *   SpawnBotInit (0,0,0): VillageCenter (-150,0,150), radius 30 m (VillageRadiusSqr 900);
  *     SpawnBot (40,0.3,30), SpawnBot (1) (-60,0.3,-40), SpawnBot (2) (0,0.3,-90); bots appear 0.1 m above them.
  *   BotSpawnPoints: RatSpawnPoint (-5,0.3,18) [Rat] (clear of the Eagle's sense trigger, which a fall attack's ray would hit); ForestSpawnPoint (-15,0.3,25) [Raven (spawns 10 m up), Frog].
  *   BotSpawn (-40,-2.3,20): its dogs appear at (-20,0.4,20) (position + (20, y + 5, 0)).
@@ -74,7 +74,7 @@ internal static class GameWorld
         var init = Make.Add<SpawnBotInit>("SpawnBotInit");
         init.step = 1;
         init.VillageCenter = Make.Obj("VillageCenter", init.transform, new Vector3(-150, 0, 150)).transform;
-        init.VillageCenter.gameObject.AddComponent<SphereCollider>().radius = 900;
+        init.VillageCenter.gameObject.AddComponent<SphereCollider>().radius = 30;
         Make.Add<SpawnBot>("SpawnBot", init.transform, new Vector3(40, 0.3f, 30));
         Make.Add<SpawnBot>("SpawnBot (1)", init.transform, new Vector3(-60, 0.3f, -40));
         Make.Add<SpawnBot>("SpawnBot (2)", init.transform, new Vector3(0, 0.3f, -90));

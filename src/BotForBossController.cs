@@ -147,7 +147,7 @@ public class BotForBossController : BotController
 
                     if (Time.frameCount % 12 == 0)
                     {
-                        tmp_s = UnityEngine.Random.Range(1, 80);
+                        tmp_s = UnityEngine.Random.Range(0, 80);
                         if (tmp_s == 0)
                         {
                             ChangeState(AIDLE);

@@ -163,7 +163,7 @@ public class Console : MonoBehaviour
         int rows = 0;
         for (int i = lastLog; i < textList.Count; i++)
         {
-            textList[i].go.transform.localPosition = new Vector3(0, -LOG_HEIGHT * (rows - 1), 0);
+            textList[i].go.transform.localPosition = new Vector3(0, -LOG_HEIGHT * rows, 0);
             rows += textList[i].rows;
         }
 
@@ -338,14 +338,14 @@ public class Console : MonoBehaviour
     }
 
     /// <summary>
-    /// Stores the list count, then each entry's text and type under numbered keys, from index
-    /// min(100, Count - 1) down to 0; an empty list writes only the count.
+    /// Stores the count of saved entries, min(100, Count), then each of those entries' text and type
+    /// under numbered keys, from the last down to 0; an empty list writes only the count.
     /// </summary>
     public void SaveLogs()
     {
         print("logs are saved");
-        PlayerPrefs.SetInt("Console_logCount", textList.Count);
-        for (int i = Mathf.Min(LOG_SAVE_MAX, textList.Count - 1); i >= 0; i--)
+        PlayerPrefs.SetInt("Console_logCount", Mathf.Min(LOG_SAVE_MAX, textList.Count));
+        for (int i = Mathf.Min(LOG_SAVE_MAX, textList.Count) - 1; i >= 0; i--)
         {
             PlayerPrefs.SetString("Console_log" + i, textList[i].text);
             PlayerPrefs.SetInt("Console_type" + i, (int)textList[i].type);

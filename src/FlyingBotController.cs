@@ -65,6 +65,7 @@ public class FlyingBotController : NewBotController {
 					StopAllCoroutines();
 					startPos = transform.position+new Vector3(0,11,0);
 					StartCoroutine(Walking());
+					return;
 				}
 
 				Vector3 dir = (pl.transform.position + playerTargetOffset) - transform.position;

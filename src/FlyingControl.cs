@@ -41,7 +41,7 @@ public class FlyingControl : MonoBehaviour
 
 	void OnDisable()
 	{
-		StopCoroutine(Wave());
+		StopAllCoroutines();
 	}
 
 	IEnumerator Wave()

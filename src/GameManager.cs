@@ -85,8 +85,8 @@ public class GameManager : MonoBehaviour
 
     void Awake()
     {
-        LoadPlayerData();
         ChangeState("Play");
+        LoadPlayerData();
         PlayerController.Instance.PlayerHunterModeOff();
     }
     public void IsPauseTrue()
@@ -270,12 +270,13 @@ public class GameManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Advances LevelCurrent unless it is already 10, so at level 10 the same level is reloaded.
+    /// Advances LevelCurrent unless it is already 10, so at level 10 the same level is reloaded, or
+    /// Win has already advanced it.
     /// The second save stores the advanced value.
     /// </summary>
     public void LevelNext()
     {
-        if (playerInfo.LevelCurrent != 10)
+        if (playerInfo.LevelCurrent != 10 && gameState != GameState.Win)
         {
             SavePlayerData();
             playerInfo.LevelCurrent++;

@@ -71,8 +71,8 @@ public class Nest : MonoBehaviour {
 		PlayerController.Instance.isNesting = false;
 		
 		PlayerPrefs.SetInt(gameObject.name, 1);
-		PlayerController.Instance.foodCurrent = Mathf.Max(0, PlayerController.Instance.foodMax - PlayerController.Instance.foodCurrent * 0.5f);
-		PlayerController.Instance.energyCurrent = Mathf.Max(0, PlayerController.Instance.energyMax - PlayerController.Instance.energyCurrent * 0.5f);
+		PlayerController.Instance.foodCurrent = Mathf.Max(0, PlayerController.Instance.foodCurrent - PlayerController.Instance.foodMax * 0.5f);
+		PlayerController.Instance.energyCurrent = Mathf.Max(0, PlayerController.Instance.energyCurrent - PlayerController.Instance.energyMax * 0.5f);
 		GameManager.Instance.playerInfo.xpCurrency += 200;
 	}
 }

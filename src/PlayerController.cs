@@ -353,7 +353,7 @@ public class PlayerController : MonoBehaviour
 			animationCrow.Play ("attack");
 		}
 		
-		energyCurrent -= 5;
+		energyCurrent = Mathf.Max (0, energyCurrent - 5);
 	}
 	void OnTriggered(GameObject enemy)
 	{
@@ -363,11 +363,12 @@ public class PlayerController : MonoBehaviour
 	{
 		if (playerType != PlayerType.Ground)
 		{
-			energyCurrent -= 15;
+			energyCurrent = Mathf.Max (0, energyCurrent - 15);
 			timeTurbo = timeTurboMax;
+			if (!isTurbo)
+				fc.flyingSpeed *= TURBO_MULTIPLIER;
 			isTurbo = true;
 			trails.SetActive (true);
-			fc.flyingSpeed *= TURBO_MULTIPLIER;
 		}
 	}
 	public void PlayerFood()
@@ -591,7 +592,10 @@ public class PlayerController : MonoBehaviour
             if ( timeTurbo <= 0)
             {
                 trails.SetActive(false);
-                fc.flyingSpeed /= TURBO_MULTIPLIER;
+                if (playerType == PlayerType.Ground)
+                    savedFlyingSpeed /= TURBO_MULTIPLIER;
+                else
+                    fc.flyingSpeed /= TURBO_MULTIPLIER;
 				isTurbo = false;
             }
         }

@@ -37,6 +37,10 @@ public class Radar : MonoBehaviour
                     Vector3 vec = plc.animals[i].transform.position - pltr.position;
                     if (vec.sqrMagnitude < 4950)
                     {
+                        // The range, about 70 m (4950 is 70.4 squared), spans MAXR from the centre.
+                        x = vec.x * MAXR / 70;
+                        y = vec.z * MAXR / 70;
+                        gr[i].transform.localPosition = new Vector3(x, y, 0);
                         if (plc.animals[i].GetComponent<BotController>() != null)
                         {
                             if (plc.animals[i].GetComponent<BotController>().agressive == true)

@@ -114,7 +114,7 @@ public class SP_upgradeMenu : MonoBehaviour
         Bar_Regen.fillAmount = UpgradeLevel_Regen / MAXUPGRADE;
 
         //Damage
-        if (GameManager.Instance.playerInfo.xpCurrency > UpgradeLevel_Damage * 150 + 250 && UpgradeLevel_Damage < MAXUPGRADE)
+        if (GameManager.Instance.playerInfo.xpCurrency >= UpgradeLevel_Damage * 150 + 250 && UpgradeLevel_Damage < MAXUPGRADE)
         {
             Button_UpgradeDamage.interactable = true;
         }
@@ -130,7 +130,7 @@ public class SP_upgradeMenu : MonoBehaviour
 
 
         //Speed
-        if (GameManager.Instance.playerInfo.xpCurrency > UpgradeLevel_Speed * 150 + 250 && UpgradeLevel_Speed < MAXUPGRADE)
+        if (GameManager.Instance.playerInfo.xpCurrency >= UpgradeLevel_Speed * 150 + 250 && UpgradeLevel_Speed < MAXUPGRADE)
         {
             Button_UpgradeSpeed.interactable = true;
         }
@@ -146,7 +146,7 @@ public class SP_upgradeMenu : MonoBehaviour
 
 
         //Dash
-        if (GameManager.Instance.playerInfo.xpCurrency > UpgradeLevel_Dash * 150 + 250 && UpgradeLevel_Dash < MAXUPGRADE)
+        if (GameManager.Instance.playerInfo.xpCurrency >= UpgradeLevel_Dash * 150 + 250 && UpgradeLevel_Dash < MAXUPGRADE)
         {
             Button_UpgradeDash.interactable = true;
         }
@@ -162,7 +162,7 @@ public class SP_upgradeMenu : MonoBehaviour
 
 
         //Herd
-        if (GameManager.Instance.playerInfo.xpCurrency > UpgradeLevel_Herd * 150 + 250 && UpgradeLevel_Herd < MAXUPGRADE)
+        if (GameManager.Instance.playerInfo.xpCurrency >= UpgradeLevel_Herd * 150 + 250 && UpgradeLevel_Herd < MAXUPGRADE)
         {
             Button_UpgradeHerd.interactable = true;
         }
@@ -178,7 +178,7 @@ public class SP_upgradeMenu : MonoBehaviour
 
 
         //Regen
-        if (GameManager.Instance.playerInfo.xpCurrency > UpgradeLevel_Regen * 150 + 250 && UpgradeLevel_Regen < MAXUPGRADE)
+        if (GameManager.Instance.playerInfo.xpCurrency >= UpgradeLevel_Regen * 150 + 250 && UpgradeLevel_Regen < MAXUPGRADE)
         {
             Button_UpgradeRegen.interactable = true;
         }
@@ -230,8 +230,8 @@ public class SP_upgradeMenu : MonoBehaviour
         if (gameManager.playerInfo.xpCurrency >= 100)
         {
             LvlUP();
-            UpdateWindow();
             gameManager.playerInfo.xpCurrency -= 100;
+            UpdateWindow();
         }
 
         FindObjectOfType<LANRIDORFlurry>().pSetEventStr("Buy Exp for money");

@@ -33,6 +33,7 @@ public class SpawnBotInit : MonoBehaviour
     void Awake()
     {
         VillageRadiusSqr = VillageCenter.gameObject.GetComponent<SphereCollider>().radius;
+        VillageRadiusSqr *= VillageRadiusSqr;
         VillageCenter.GetComponent<SphereCollider>().enabled = false;
     }
 

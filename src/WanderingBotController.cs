@@ -68,6 +68,12 @@ public class WanderingBotController : NewBotController
         if (canAttack && col.gameObject.CompareTag ("BotBorder"))
         {
             transform.rotation = Quaternion.Euler (0, transform.rotation.eulerAngles.y + 180, 0);
+            if (aggressive)
+            {
+                StopAllCoroutines ();
+                attacking = false;
+                StartCoroutine (Walking ());
+            }
             aggressive = false;
         }
         if (col.gameObject.CompareTag ("water"))

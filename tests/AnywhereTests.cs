@@ -44,6 +44,10 @@ public class AnywhereTests
         Assert.Equal(Tint(Color.white), GameObject.Find("LogLog: hi // ").GetComponent<Text>().color);
         Assert.Equal(Tint(Color.yellow), GameObject.Find("WarningLog: careful // ").GetComponent<Text>().color);
         Assert.Equal(Tint(Color.red), GameObject.Find("ErrorLog: bad // ").GetComponent<Text>().color);
+        // The first line on screen sits at the top of the log holder, the next one row below.
+        Transform[] rows = GameObject.Find("LogHolder").GetComponentsInChildren<Text>().Select(t => t.transform).ToArray();
+        Assert.Equal(0, rows[0].localPosition.y);
+        Assert.Equal(-16, rows[1].localPosition.y);
         Example.Click("Console", "ChangeMode", "Info");
         Example.Frames(200);
         string s = Example.Screen();

@@ -195,6 +195,10 @@ public class MenuSessionTests
         Assert.DoesNotContain("CurrencyText", S);
         Example.Frames(5);
         Assert.Equal(0f, Time.timeScale);
+        // The next level is the one Win opened.
+        C("GameManager", "LevelNext");
+        Example.Frames(1);
+        Assert.Equal(4, Play.Gm.playerInfo.LevelCurrent);
         C("GameManager", "LoadMenu", "1");
         Example.Frames(2);
         Assert.True(Menu.lvls.activeSelf);

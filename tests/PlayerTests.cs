@@ -90,6 +90,16 @@ public class PlayerTests
         C("PlayerTurbo");
         Assert.False(P.isTurbo || P.trails.activeSelf);
         Assert.Equal(100, P.energyCurrent);
+        // Turbo twice, land before it ends and fly again: the speed is back to normal.
+        Example.Tap("BtnFly");
+        Example.Frames(40);
+        Example.Tap("BtnTurbo");
+        Example.Tap("BtnTurbo");
+        Example.Tap("BtnGround");
+        Example.Frames(200);
+        Example.Tap("BtnFly");
+        Example.Frames(40);
+        Assert.Equal(1f, P.fc.flyingSpeed, 3);
     }
 
     [Fact]
@@ -301,11 +311,12 @@ public class PlayerTests
     }
 
     [Fact]
-    public void HornDoublesDamageAfterReload()
+    public void HornDoublesDamageAtOnceAndAfterReload()
     {
         G(() => { Set("xpCurrency", 10000); Set("PLEVEL", 26); });
         C("UpgradeButton", "Horn");
         Assert.Equal(0, Info.xpCurrency);
+        Assert.Equal(2f, P.dmg_multiplier);
         Application.LoadLevel("game");
         Example.Frames(2);
         Assert.Equal(2f, P.dmg_multiplier);

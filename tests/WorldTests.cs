@@ -42,6 +42,7 @@ public class WorldTests
         Go(T("Nest"), 1.5f);
         F(2);
         Assert.True(Shows("BtnNest"));
+        Pc.energyCurrent = 70;
         Example.Tap("BtnNest");
         F(150);
         Assert.Contains("NestingFill: fill 0.5", Example.Screen());
@@ -50,6 +51,8 @@ public class WorldTests
         Assert.True(T("Nest").Find("Eggs").gameObject.activeSelf);
         Assert.Equal(1, PlayerPrefs.GetInt("Nest"));
         Assert.Equal(200, Info.xpCurrency);
+        // Nesting costs half the maximum energy.
+        Assert.Equal(76 - 50, Pc.energyCurrent);
         Assert.False(Shows("NestingFill") || Shows("BtnNest") || Pc.isNesting);
         // The nest stays the nearest one: laying again stops at its eggs.
         Gm("CreateEggs");
@@ -192,6 +195,25 @@ public class WorldTests
     }
 
     [Fact]
+    public void WolfAtItsBorderStopsBitingAndWandersAgain()
+    {
+        Play.Game(() => Random.InitState(1));
+        var wolf = Play.Find<WanderingBotController>("Wolf");
+        for (int i = 0; i < 600 && Pc.healthCurrent == 100; i++) F(1);
+        var border = new GameObject("Border");
+        border.tag = "BotBorder";
+        border.transform.position = wolf.transform.position;
+        border.AddComponent<SphereCollider>().isTrigger = true;
+        F(2);
+        Assert.False(wolf.aggressive || wolf.attacking);
+        T("Player").position = new Vector3(0, 1, -60);
+        F(300);
+        Assert.Equal(95, Pc.healthCurrent);
+        Assert.True((wolf.transform.position - border.transform.position).magnitude > 1);
+        Assert.Empty(Play.Exceptions);
+    }
+
+    [Fact]
     public void EagleAttacksFlyingPlayerAndDiesToAttack()
     {
         Play.Game(() => Random.InitState(1));
@@ -276,6 +298,12 @@ public class WorldTests
             Assert.Contains(b.name, new[] { "botHuman", "botMan" });
             Assert.Contains(T("SpawnBotInit").GetComponentsInChildren<SpawnBot>(), s => (s.transform.position + Vector3.up * 0.1f - b.position).magnitude < 0.2f);
         }
+        // A spawner 20 m from the village centre, inside its 30 m radius, is a village one.
+        var village = new GameObject("VillageSpawn");
+        village.transform.position = T("VillageCenter").position + new Vector3(20, 0.3f, 0);
+        var spawn = village.AddComponent<SpawnBot>();
+        F(1);
+        Assert.True(spawn.isInsideVillage);
         Assert.Empty(Play.Exceptions);
     }
 
@@ -298,7 +326,7 @@ public class WorldTests
     [Fact]
     public void HerdRecruitsBearThenCubAndAlliesFollow()
     {
-        Play.Game(() => { Random.InitState(1); PlayerPrefs.SetInt("allyAmount", 1); });
+        Play.Game(() => { Random.InitState(1); PlayerPrefs.SetInt("allyAmount", 2); });
         for (int i = 0; i < 600 && Pc.healthCurrent == 100; i++) F(1);
         Gm("PlayerAttack");
         F(420);
@@ -308,24 +336,17 @@ public class WorldTests
         Assert.True(Shows("BtnGetAlly"));
         Example.Tap("BtnGetAlly");
         Assert.True(bear.CompareTag("ally") && bear.GetComponent<allyScript>().isAlly);
-        Assert.Equal((0, 1, 1), (Info.allyAmount, Info.MyAlly, Info.childAmount));
+        Assert.Equal((1, 1, 1), (Info.allyAmount, Info.MyAlly, Info.childAmount));
         Assert.Equal("Player and another bear are good friends now", Analytics.AnalyticsService.Events.Last().Key);
-        // The recruit leaves the bear as the stored target: the first tap of the cub button does nothing;
-        // after leaving and coming back it works.
+        // Back in range as an ally, the same bear gives a cub and is not recruited again.
         F(30);
-        Example.Tap("BtnGetChild");
-        F(1);
-        Assert.Null(GameObject.Find("hChild(Clone)"));
-        Go(T("Deer"), 3);
-        Go(bear, 3.5f);
-        F(2);
         Assert.True(Shows("BtnGetChild"));
         Example.Tap("BtnGetChild");
         F(1);
         var cub = GameObject.Find("hChild(Clone)");
         Assert.True(cub.CompareTag("ally") && cub.GetComponent<allyScript>().iAmYourChild);
         Assert.Equal(0.6f, cub.transform.localScale.x);
-        Assert.Equal((0, 1), (Info.childAmount, Info.MyChildren));
+        Assert.Equal((1, 1, 0, 1), (Info.allyAmount, Info.MyAlly, Info.childAmount, Info.MyChildren));
         Assert.True(T("hChild").CompareTag("neutral"));
         Go(T("Nest (1)"), 1);
         F(100);
@@ -380,6 +401,10 @@ public class WorldTests
         Assert.True(Shows("TutorHint") && Shows("LevelGoal"));
         Assert.Equal(Color.yellow, Dot(GameObject.Find("BotBee")));
         Assert.Equal(Color.green, Dot(GameObject.Find("Wolf")));
+        // The wolf's blip sits at its offset, 70 m to the radar's 150.
+        Vector3 w = T("Wolf").position - T("Player").position;
+        Vector3 blip = T("RadarDot" + System.Array.IndexOf(Pc.animals, GameObject.Find("Wolf"))).localPosition;
+        Assert.True((blip - new Vector3(w.x, w.z, 0) * 150 / 70).magnitude < 0.01f);
         Example.Tap("BtnUpgrades");
         F(1);
         Assert.Contains("UpgradeCurrency: 123", Example.Screen());
