@@ -53,7 +53,7 @@ public class BotForBossController : BotController
     void Awake()
     {
         gm = GameObject.Find("GameManager").GetComponent<GameManager>();
-        trPlayer = GameObject.Find("BeeBig").GetComponent<Transform>().transform;
+        trPlayer = GameObject.Find("BeeBig").transform;
         trThis = transform;
         plc = GameObject.Find("GameManager").GetComponent<PlayerController>();
         dedtimer = DEADTIMER;
@@ -172,8 +172,7 @@ public class BotForBossController : BotController
                         }
                         if (ddd < distToFollow)
                         {
-                            Vector3 nmv = trThis.position;
-                            if (Mathf.Abs(nmv.y - trPlayer.position.y) < 1.6f && agressive)
+                            if (Mathf.Abs(trThis.position.y - trPlayer.position.y) < 1.6f && agressive)
                             {
                                 runSpeed = speedAnimal;
                                 transform.rotation = Quaternion.Euler(0, tq.eulerAngles.y, 0);

@@ -19,7 +19,7 @@ public class BotGenerate : MonoBehaviour
     {
         BotToSpawn[] botsToSpawn = FindObjectOfType<SpawnBotInit>().botsToSpawn;
         botToSpawn = botsToSpawn[Random.Range(0, botsToSpawn.Length)];
-        g = Instantiate(Resources.Load(botToSpawn.NameInResources) as GameObject, transform.position + new Vector3(Random.Range(2 * h, 6 * h), 0, 0), Quaternion.Euler(0, Random.Range(0, 359), 0)) as GameObject;
+        g = Instantiate(Resources.Load(botToSpawn.NameInResources) as GameObject, transform.position + new Vector3(Random.Range(2 * h, 6 * h), 0, 0), Quaternion.Euler(0, Random.Range(0, 359), 0));
         g.transform.SetParent(trBots);
         g.name = botToSpawn.NameInResources;
     }

@@ -73,9 +73,7 @@ public class BotSpawnPoint : MonoBehaviour
 
 			d = Vector3.Distance (pltr.position, transform.position);
 			if (d > MinInstanceDistance && d < MaxInstanceDistance) {
-				int bct = bots.Count;
-				int gbct = Bots.Count;					
-				if (gbct < MaxBotsInSpawnPoint) {
+				if (Bots.Count < MaxBotsInSpawnPoint) {
 					md = 99999;
 					for(int i = 0; i < bots.Count; i++){
 						if(bots[i] != null){

@@ -56,7 +56,7 @@ public class FallAttackController : MonoBehaviour
 			target.name == "Coin" ||
 			target.name == "Purple" ||
 			target.name == "Shackle") {
-			FallAttackButton attackButton = (FallAttackButton)Instantiate(attackButtonPrefab, Vector3.zero, Quaternion.identity);
+			FallAttackButton attackButton = Instantiate(attackButtonPrefab, Vector3.zero, Quaternion.identity);
 			attackButton.target = target.gameObject;
 			attackButton.transform.SetParent(transform);
 			target.button = attackButton;

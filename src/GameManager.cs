@@ -159,7 +159,7 @@ public class GameManager : MonoBehaviour
         }
 
         CurrencyText.text = playerInfo.xpCurrency.ToString();
-        xpBar.fillAmount = (float)playerInfo.XP / (float)(250 + playerInfo.PLEVEL * 250);
+        xpBar.fillAmount = (float)playerInfo.XP / (250 + playerInfo.PLEVEL * 250);
     }
 
     /// <summary>
@@ -359,11 +359,11 @@ public class GameManager : MonoBehaviour
         PlayerPrefs.SetInt("RavenKills", 0);
         // Each stat maximum is 100 + 20 * its upgrade level, for example healthLvl 3 gives 160.
         // The current value is then filled to that maximum.
-        GetComponent<PlayerController>().healthMax = 100 + Mathf.RoundToInt(20 * PlayerPrefs.GetInt("healthLvl")); ;
+        GetComponent<PlayerController>().healthMax = 100 + 20 * PlayerPrefs.GetInt("healthLvl");
         GetComponent<PlayerController>().healthCurrent = GetComponent<PlayerController>().healthMax;
-        GetComponent<PlayerController>().foodMax = 100 + Mathf.RoundToInt(20 * PlayerPrefs.GetInt("foodLvl"));
+        GetComponent<PlayerController>().foodMax = 100 + 20 * PlayerPrefs.GetInt("foodLvl");
         GetComponent<PlayerController>().foodCurrent = GetComponent<PlayerController>().foodMax;
-        GetComponent<PlayerController>().energyMax = 100 + Mathf.RoundToInt(20 * PlayerPrefs.GetInt("agilityLvl"));
+        GetComponent<PlayerController>().energyMax = 100 + 20 * PlayerPrefs.GetInt("agilityLvl");
         GetComponent<PlayerController>().energyCurrent = GetComponent<PlayerController>().energyMax;
         // Regeneration grows by 0.5 per level, for example Skill_4_lvl 4 gives 2.
         GetComponent<PlayerController>().regenerationSpeed = 0.5f * PlayerPrefs.GetInt("Skill_4_lvl"); 

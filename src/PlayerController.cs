@@ -376,8 +376,7 @@ public class PlayerController : MonoBehaviour
 		if (PTC.coltag == "food")
 		{
             animator.SetTrigger("Eat");
-            GameObject food = PTC.colobj;
-			Destroy(food);
+			Destroy(PTC.colobj);
 			foodCurrent += 10;
 			PTC.colobj = null;
 			PTC.coltag = null;

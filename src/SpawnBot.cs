@@ -118,7 +118,7 @@ public class SpawnBot : MonoBehaviour
                 }
                 if (md > 90)
                 {
-                    g = Instantiate(Resources.Load(botToSpawn.NameInResources) as GameObject, transform.position + new Vector3(0, height, 0), Quaternion.Euler(0, Random.Range(0, 359), 0)) as GameObject;
+                    g = Instantiate(Resources.Load(botToSpawn.NameInResources) as GameObject, transform.position + new Vector3(0, height, 0), Quaternion.Euler(0, Random.Range(0, 359), 0));
                     g.transform.SetParent(trBots);
                     g.name = botToSpawn.NameInResources;
                 }
@@ -141,8 +141,7 @@ public class SpawnBot : MonoBehaviour
             }
             if (md > 5)
             {
-                Vector3 ps = transform.position;
-                g = Instantiate(Resources.Load(botToSpawn.NameInResources) as GameObject, ps, Quaternion.Euler(0, Random.Range(0, 359), 0)) as GameObject;
+                g = Instantiate(Resources.Load(botToSpawn.NameInResources) as GameObject, transform.position, Quaternion.Euler(0, Random.Range(0, 359), 0));
                 g.transform.SetParent(trBots);
                 g.name = botToSpawn.NameInResources;
             }

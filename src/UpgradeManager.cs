@@ -74,9 +74,9 @@ public class UpgradeManager : MonoBehaviour
 
     public void SavePP ()
     {
-        GetComponent<PlayerController> ().healthMax = 100 + Mathf.RoundToInt (100 * healthLvl);
-        GetComponent<PlayerController> ().foodMax = 100 + Mathf.RoundToInt (100 * foodLvl);
-        GetComponent<PlayerController> ().energyMax = 100 + Mathf.RoundToInt (100 * agilityLvl);
+        GetComponent<PlayerController> ().healthMax = 100 + 100 * healthLvl;
+        GetComponent<PlayerController> ().foodMax = 100 + 100 * foodLvl;
+        GetComponent<PlayerController> ().energyMax = 100 + 100 * agilityLvl;
         GetComponent<PlayerController> ().dmg_multiplier = (1 + PlayerPrefs.GetInt ("Skill_0_lvl") / 10f) * (1 + Horn);
         PlayerPrefs.SetInt ("healthLvl", healthLvl);
         PlayerPrefs.SetInt ("agilityLvl", agilityLvl);

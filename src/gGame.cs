@@ -63,7 +63,7 @@ public class gGame : MonoBehaviour {
 			myTimer = p_TimeNeed;
 			textTime.SetActive(true);
 		}
-        Debug.Log("p_currentLevel@"); ;
+        Debug.Log("p_currentLevel@");
         Debug.Log(p_currentLevel);  
 
         if (p_currentLevel == 2 || p_currentLevel == 3 || p_currentLevel == 5 || p_currentLevel == 6){
@@ -103,9 +103,8 @@ public class gGame : MonoBehaviour {
 
 			if(tt % 5 == 0){
 				p_Time = (int)myTimer;
-				string s = string.Empty;
 				// Shows whole seconds and hundredths, e.g. myTimer 123.456 gives "123:45".
-				s = p_Time.ToString()+":"+((int)((myTimer % 1) * 100)).ToString();
+				string s = p_Time.ToString()+":"+((int)((myTimer % 1) * 100)).ToString();
 				
 				textTime.GetComponent<UnityEngine.UI.Text>().text = "Time: " + s;
 			}

@@ -176,7 +176,6 @@ namespace UnityEngine
         public static float Clamp01(float v) => v < 0 ? 0 : v > 1 ? 1 : v;
         public static float Cos(float f) => (float)System.Math.Cos(f);
         public static float Sign(float f) => f >= 0 ? 1f : -1f;
-        public static int RoundToInt(float f) => (int)System.Math.Round(f);
         public static float MoveTowards(float current, float target, float maxDelta) =>
             Abs(target - current) <= maxDelta ? target : current + Sign(target - current) * maxDelta;
     }
