@@ -28,7 +28,7 @@ public class BotForBossController : BotController
     public GameObject head;
     float runSpeed;
     float turnSpeed;
-    bool isded;
+    bool isDead;
     Animation anim;
     bool rt;
     GameManager gm;
@@ -38,11 +38,11 @@ public class BotForBossController : BotController
     bool fly = false;
     const int DISTTODESTROYSQR = 14400;
     const float DEADTIMER = 30;
-    float ddd;
-    float dddxy;
+    float distSqr;
+    float distSqrXZ;
     int tmp_s;
     float timeAttack;
-    float dedtimer;
+    float deadTimer;
     Transform trPlayer;
     Transform trThis;
     PlayerController plc;
@@ -56,7 +56,7 @@ public class BotForBossController : BotController
         trPlayer = GameObject.Find("BeeBig").transform;
         trThis = transform;
         plc = GameObject.Find("GameManager").GetComponent<PlayerController>();
-        dedtimer = DEADTIMER;
+        deadTimer = DEADTIMER;
         healthCurrent = healthMax;
         distToFollow *= distToFollow;
         distToAttack *= distToAttack;
@@ -113,7 +113,7 @@ public class BotForBossController : BotController
     {
         if (gm.gameState == GameManager.GameState.Play)
         {
-            if (!isded)
+            if (!isDead)
             {
                 if (healthCurrent > 0)
                 {
@@ -164,13 +164,13 @@ public class BotForBossController : BotController
                     }
                     if (gameObject.CompareTag("Animal"))
                     {
-                        ddd = (trThis.position - trPlayer.position).sqrMagnitude;
-                        dddxy = (new Vector3(trThis.position.x, 0, trThis.position.z) - new Vector3(trPlayer.position.x, 0, trPlayer.position.z)).sqrMagnitude;
-                        if (dddxy > DISTTODESTROYSQR && !iNeed)
+                        distSqr = (trThis.position - trPlayer.position).sqrMagnitude;
+                        distSqrXZ = (new Vector3(trThis.position.x, 0, trThis.position.z) - new Vector3(trPlayer.position.x, 0, trPlayer.position.z)).sqrMagnitude;
+                        if (distSqrXZ > DISTTODESTROYSQR && !iNeed)
                         {
                             Destroy(gameObject);
                         }
-                        if (ddd < distToFollow)
+                        if (distSqr < distToFollow)
                         {
                             if (Mathf.Abs(trThis.position.y - trPlayer.position.y) < 1.6f && agressive)
                             {
@@ -188,7 +188,7 @@ public class BotForBossController : BotController
                                     transform.rotation = Quaternion.Euler(0, tq.eulerAngles.y + 180, 0);
                                 }
 
-                                if (ddd < distToAttack * 0.75f) // for can atack
+                                if (distSqr < distToAttack * 0.75f) // for can atack
                                 {
                                     ChangeState(AATTACK);
                                 }
@@ -214,12 +214,12 @@ public class BotForBossController : BotController
                                             attacked = true;
                                         }
                                     }
-                                    if (!attacked && ddd < distToAttack * 0.5f)
+                                    if (!attacked && distSqr < distToAttack * 0.5f)
                                     {
                                         ChangeState(AWALK);
                                     }
 
-                                    if (ddd > distToAttack * 10)
+                                    if (distSqr > distToAttack * 10)
                                     {
                                         ChangeState(ARUN);
 
@@ -231,7 +231,7 @@ public class BotForBossController : BotController
                                 {
                                     timeAttack -= Time.deltaTime;
                                 }
-                                if (ddd < distToAttack * 0.75f)
+                                if (distSqr < distToAttack * 0.75f)
                                 {
                                     runSpeed = speedAnimal / 4;
                                 }
@@ -253,8 +253,8 @@ public class BotForBossController : BotController
                     }
                     else if (gameObject.CompareTag("food"))
                     {
-                        ddd = (trThis.position - trPlayer.position).sqrMagnitude;
-                        if (ddd > 9000 && !iNeed)
+                        distSqr = (trThis.position - trPlayer.position).sqrMagnitude;
+                        if (distSqr > 9000 && !iNeed)
                         {
 
                             Destroy(gameObject);
@@ -266,8 +266,8 @@ public class BotForBossController : BotController
                 {
                     if (!gameObject.CompareTag("Comp"))
                     {
-                        isded = true;
-                        if (botType == 7)
+                        isDead = true;
+                        if (botType == SPIDER)
                         {
                             gm.playerInfo.XP += 35;
                             gm.playerInfo.xpCurrency += 35;
@@ -295,8 +295,8 @@ public class BotForBossController : BotController
             }
             else
             {
-                dedtimer -= Time.deltaTime;
-                if (dedtimer < 0) Destroy(gameObject);
+                deadTimer -= Time.deltaTime;
+                if (deadTimer < 0) Destroy(gameObject);
             }
         }
     }
@@ -316,8 +316,8 @@ public class BotForBossController : BotController
 
         if (col.gameObject.CompareTag("DeadForAnimal"))
         {
-            isded = true;
-            dedtimer = 3;
+            isDead = true;
+            deadTimer = 3;
         }
     }
 

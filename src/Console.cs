@@ -24,8 +24,7 @@ public class Console : MonoBehaviour
 
     private const int LOG_SAVE_MAX = 100;
     /// <summary>
-    /// PrintMessage calls SaveLogs whenever textList.Count is a multiple of this; the value is also
-    /// used as the font size.
+    /// PrintMessage calls SaveLogs whenever textList.Count is a multiple of this.
     /// </summary>
     private const int LOG_SAVE_EVERY = 10;
 
@@ -226,7 +225,7 @@ public class Console : MonoBehaviour
         fpsObject.name = "fpsText";
         fpsText = fpsObject.AddComponent<Text>();
         fpsText.font = ArialFont;
-        fpsText.fontSize = LOG_SAVE_EVERY;
+        fpsText.fontSize = 10;
         fpsText.raycastTarget = false;
         fpsText.text = "testFPS: 10";
         fpsObject.GetComponent<RectTransform>().sizeDelta = new Vector2(Screen.width * 0.35f, Screen.height * 0.1f);
@@ -305,7 +304,7 @@ public class Console : MonoBehaviour
         GameObject newObject = new GameObject();
         newObject.AddComponent<Text>();
         newObject.GetComponent<Text>().font = ArialFont;
-        newObject.GetComponent<Text>().fontSize = LOG_SAVE_EVERY;
+        newObject.GetComponent<Text>().fontSize = 10;
         newObject.GetComponent<Text>().raycastTarget = false;
 
 

@@ -14,7 +14,7 @@ public class MissionManager : MonoBehaviour
     public Text misText; //Текстовое поле задания - в него записываю текст задания
     public Text misProgress; //Текстовое поле прогресса - в нем отображается прогресс выполнения задания
     public Text misCountText; // Количество опыта за задание
-    private bool misCopmlite; // Задание выполнено???
+    private bool misComplete; // Задание выполнено???
 
     public GameObject misWindow;
     public GameObject misBtn;
@@ -28,21 +28,21 @@ public class MissionManager : MonoBehaviour
 
     private void Update ()
     {
-        if (myMisId == 1 && !misCopmlite)
+        if (myMisId == 1 && !misComplete)
         {
             misProgress.text = objectCurrent.ToString () + "/" + objectMax.ToString ();
             if (objectCurrent >= objectMax)
             {
-                misCopmlite = true;
+                misComplete = true;
                 SetMission ();
             }
         }
-        if (myMisId == 2 && !misCopmlite)
+        if (myMisId == 2 && !misComplete)
         {
             misProgress.text = killCurrent.ToString () + "/" + killMax.ToString ();
             if (killCurrent >= killMax)
             {
-                misCopmlite = true;
+                misComplete = true;
                 SetMission ();
             }
         }
@@ -50,7 +50,7 @@ public class MissionManager : MonoBehaviour
 
     public void SetMission ()
     {
-        if (misCopmlite)
+        if (misComplete)
         {
             if (myMisId == 1)
             {
@@ -68,7 +68,7 @@ public class MissionManager : MonoBehaviour
             misProgress.text = "?/?";
             misCountText.text = "0";
             myMisId = 0;
-            misCopmlite = false;
+            misComplete = false;
         }
     }
 
