@@ -273,8 +273,6 @@ public class Console : MonoBehaviour
     /// </summary>
     private void HandleUnityLog(string logString, string stackTrace, LogType type)
     {
-        List<string> stackTraceList = new List<string>();
-
         string info = string.Empty;
         var stackTraceLines = stackTrace.Split('\n');
         for (int i = 0; i < 2 && i < stackTraceLines.Length; i++)
@@ -285,8 +283,6 @@ public class Console : MonoBehaviour
             {
                 continue;
             }
-            stackTraceList.Add(lineParts[lineParts.Length - 2]);
-
             info = info + ", " + lineParts[lineParts.Length - 2];
         }
 

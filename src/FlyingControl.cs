@@ -101,7 +101,6 @@ public class FlyingControl : MonoBehaviour
 	void UpdateMove()
 	{
 		movement = new Vector2(gm.JoyPos.y, -gm.JoyPos.x);
-		Vector3 prevRot = transform.rotation.eulerAngles;
 		transform.rotation = Quaternion.Euler(0,  transform.rotation.eulerAngles.y, 0);
 
 		transform.rotation *= Quaternion.Euler(Vector3.right * -30f * movement.x);

@@ -225,7 +225,7 @@ public class neutralToAlly  : MonoBehaviour {
 					hChild.tag = "ally";
                     // The cub appears 2 units along x and z from the partner, with the partner's
                     // rotation; a partner at (10, 0, 5) gives (12, 0, 7).
-                    GameObject hhChild = Instantiate(hChild, new Vector3(allyLover.transform.position.x + 2f, allyLover.transform.position.y, allyLover.transform.position.z + 2f), allyLover.transform.rotation);
+                    Instantiate(hChild, new Vector3(allyLover.transform.position.x + 2f, allyLover.transform.position.y, allyLover.transform.position.z + 2f), allyLover.transform.rotation);
                     // Template restored: flags off, SphereCollider off, smaller capsule, neutral
                     // tag.
                     hChild.GetComponent<allyScript>().iAmYourChild = false;
